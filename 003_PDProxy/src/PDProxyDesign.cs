@@ -1,11 +1,11 @@
 namespace PDProxy
 {
 	/// <summary>
-	/// Values are sparse: 3 is not defined and nothing is 0, so a default value of this type is not
-	/// a valid format.
+	/// Values are sparse: 3 is not defined; 0 (None) means that no format is chosen.
 	/// </summary>
 	public enum ExportFormatTyp
 	{
+		None = 0,
 		VWF_Separated = 1,
 		VWF = 2,
 		XFile_Grid = 4,
@@ -26,6 +26,21 @@ namespace PDProxy
 		Norxe = 17,
 		Delta = 18,
 
+		SingleChannel_MP4 = 19,
+		SingleChannel_WEBM = 20,
+		SingleChannel_Multiple = 21,
+		VirtualDesktopX_MultiFile = 22,
+		MultiChannel_MP4 = 23,
+		MultiChannel_HAP = 24,
+		VirtualVCnt = 25,
+		VirtualDesktop_EXA = 26,
+		SingleChannel_HAP = 27,
+		Multichannel_HAP_IBL = 28,
+		SingleChannel_HAP_IBL = 29,
+		SingleChannel_HKV = 30,
+		SingleChannel_HKV_IBL = 31,
+		Multichannel_HAP_vdnx = 32,
+		SingleChannel_HAP_vdnx = 33,
 	};
 	public enum CameraViewTyp
 	{

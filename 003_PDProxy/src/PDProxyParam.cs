@@ -51,7 +51,24 @@ namespace PDProxy
 		Surface_Cone = 44,
 		Surface_Disc = 45,
 		SubMesh_3DModel_Select = 46,
-		Undef = 47
+		Undef = 47,
+		Exclude = Export_Exclude,
+		DisplaySplit = Export_Display_Split,
+		MappingVCnt = Export_Mapping_VCnt,
+		MappingSpecial = Export_Mapping_Special,
+		Special = Export_Special,
+		Grid = Export_Grid,
+		Addon = Export_Addon,
+		Destination = Export_Destination,
+		DestinationAddon = Export_Destination_Addon,
+		Transfer = Export_Transfer,
+		Transfer_Remote = Export_Transfer_Remote,
+		AutoStart = Export_AutoStart,
+		SpecialAPI = Export_Special_API,
+		MPCDI = Export_MPCDI,
+		SpecialBlend = Export_Blend_Special,
+		Triangulation = Export_Triangulation,
+		Text = Item_Text
 	}
 	/// <summary>
 	/// Unit or value kind attached to a parameter, stored in the third column of the semantic

@@ -24,7 +24,8 @@ namespace PDProxy
       UInt64_List,
       Simple_Desktop_Display_Conf,
       Points_3DModel,
-      Undef
+      Undef,
+      e_1CSVInteger
     };
     [MarshalAs(UnmanagedType.I4)]
     public ElementTyp _tEl;
@@ -624,6 +625,14 @@ namespace PDProxy
   #region CommonDesignHlp
   public static class CommonDesignHlp
   {
+    public enum ImageFormatTyp
+    {
+      RGB8 = PDProxy.ImageFormatTyp.RGB8,
+      RGB16 = PDProxy.ImageFormatTyp.RGB16,
+      GRAY8 = PDProxy.ImageFormatTyp.GRAY8,
+      GRAY16 = PDProxy.ImageFormatTyp.GRAY16,
+      __UpperBound = PDProxy.ImageFormatTyp.Undef
+    }
     public static readonly string[] clImageFormatTypDesc = new string[] {
       "RGB8",    //ImageFormatTyp.RGB8
       "RGB16",   //ImageFormatTyp.RGB16
@@ -697,7 +706,22 @@ namespace PDProxy
       "CalibData",          //ExportFormatTyp.CalibData
       "Warper4K",           //ExportFormatTyp.Warper4K
       "Norxe",              //ExportFormatTyp.Norxe
-      "Delta"               //ExportFormatTyp.Delta
+      "Delta",              //ExportFormatTyp.Delta
+      "Single channel MP4",           //ExportFormatTyp.SingleChannel_MP4
+      "Single channel WEBM",          //ExportFormatTyp.SingleChannel_WEBM
+      "Single channel multiple",      //ExportFormatTyp.SingleChannel_Multiple
+      "Virtual desktop X multi file", //ExportFormatTyp.VirtualDesktopX_MultiFile
+      "Multi channel MP4",            //ExportFormatTyp.MultiChannel_MP4
+      "Multi channel HAP",            //ExportFormatTyp.MultiChannel_HAP
+      "Virtual VCnt",                 //ExportFormatTyp.VirtualVCnt
+      "Virtual desktop EXA",          //ExportFormatTyp.VirtualDesktop_EXA
+      "Single channel HAP",           //ExportFormatTyp.SingleChannel_HAP
+      "Multi channel HAP IBL",        //ExportFormatTyp.Multichannel_HAP_IBL
+      "Single channel HAP IBL",       //ExportFormatTyp.SingleChannel_HAP_IBL
+      "Single channel HKV",           //ExportFormatTyp.SingleChannel_HKV
+      "Single channel HKV IBL",       //ExportFormatTyp.SingleChannel_HKV_IBL
+      "Multi channel HAP vdnx",       //ExportFormatTyp.Multichannel_HAP_vdnx
+      "Single channel HAP vdnx"       //ExportFormatTyp.SingleChannel_HAP_vdnx
     };
   }
   #endregion
