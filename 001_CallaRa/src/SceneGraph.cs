@@ -42,7 +42,13 @@ namespace CallaRa
         /// <summary>
         /// Undefined notification code
         /// </summary>
-        Undef
+        Undef,
+
+        EntireSelect = Clear_Focus,
+        PickedOne = PointSel_Changed,
+        AddNewPoint = PointSelDesc_Add,
+        RemovePoint = PointSelDesc_Remove,
+        PointUsageChanged = PointSel_Changed
     }
 
     /// <summary>

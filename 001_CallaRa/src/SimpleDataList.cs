@@ -12,7 +12,8 @@ namespace CallaRa
             PointSelDesc = 1,
             Char = 2,
             Model_SubMesh_Info = 3,
-            Undef = 4
+            Undef = 4,
+            Typ_3DPointSelDescription = PointSelDesc
         };
         [MarshalAs(UnmanagedType.I4)] public ElementTyp _tEl; public ElementTyp ElTyp { get { return _tEl; } }
         [MarshalAs(UnmanagedType.U8)] public UInt64 _ListSz;  public UInt64 ListSz { get { return _ListSz; } }

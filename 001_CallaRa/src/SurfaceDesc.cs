@@ -80,6 +80,8 @@ namespace CallaRa
         /// <summary>
         /// Undefined surface
         /// </summary>
-        Undef
+        Undef,
+
+        surStanford = Arbitrary
     }
 }
