@@ -5,6 +5,15 @@ namespace ProjectDesignViewModel
 {
     public class ViewModel_NodeElement : ExtendedNotifyPropertyChanged, IElementIdent, IPreferedElementViewTyp
     {
+        /// <summary>Parameter-group semantic types (PDProxy.ParamGroupTyp values) the inspector looks for.</summary>
+        public enum SEMANTICTYP
+        {
+            SEM_PARAM_GROUP_IMAGE_WIDTH = (int)ParamGroupTyp.Image,
+            SEM_PARAM_GROUP_CONNECTION_TYPE = (int)ParamGroupTyp.Image_Signal_Plug,
+            SEM_PARAM_GROUP_NETWORK = (int)ParamGroupTyp.IP,
+            SEM_PARAM_GROUP_SURFACE_TYPE = (int)ParamGroupTyp.Surface_Common
+        }
+
         protected int _ID = -1;
         protected int _tSemantic;
         protected int _fSettings;
