@@ -75,7 +75,8 @@ namespace ProjectDesigner.Tests
       Assert.Equal( "empty", ExportFormatHlp.clExportFormatTypDesc[(int)ExportFormatTyp.None] );
       string[] lLabels = lListed.Select( t => ExportFormatHlp.clExportFormatTypDesc[(int)t] ).ToArray();
       Assert.Equal( lLabels.Length, lLabels.Distinct().Count() );
-      Assert.Equal( CommonDesignHlp.clImageFormatTypDesc.Length - 1, (int)CommonDesignHlp.ImageFormatTyp.__UpperBound );
+      Assert.Equal( (int)PDProxy.ImageFormatTyp.Undef, (int)CommonDesignHlp.ImageFormatTyp.__UpperBound );
+      Assert.Equal( (int)PDProxy.ImageFormatTyp.Undef, CommonDesignHlp.clImageFormatTypDesc.Length - 1 );
     }
   }
 }

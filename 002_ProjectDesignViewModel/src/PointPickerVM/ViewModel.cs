@@ -1,6 +1,7 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows.Data;
 using PPProxy;
 
 namespace PointPickerVM
@@ -74,26 +75,6 @@ namespace PointPickerVM
             }
         }
 
-        /// <summary>
-        /// The point last picked or changed in the point picker (for the point list's SelectedItem).
-        /// </summary>
-        public PointSelDescCont SelectedPoint
-        {
-            get
-            {
-                return _SelectedPoint;
-            }
-            set
-            {
-                if (_SelectedPoint != value)
-                {
-                    _SelectedPoint = value;
-
-                    OnPropertyChanged("SelectedPoint");
-                }
-            }
-        }
-
         public int DrawOption_MarkerPtLevel
         {
             get
@@ -152,7 +133,7 @@ namespace PointPickerVM
                         cont.Set(ref pt);
                         cont.OnPropertyChanged(null);
                     }
-                    SelectedPoint = cont;
+                    CollectionViewSource.GetDefaultView(_PointSelList).MoveCurrentTo(cont);
                     return true;
 
                 case SceneGraphNotifyCmdTyp.PointSelDesc_Remove:
@@ -215,7 +196,6 @@ namespace PointPickerVM
         protected uint                                      _ModelID = uint.MaxValue;
         protected bool                                      _bCanGenerateMarker = false;
         protected SceneGraph_DrawDesc                       _DrawDesc = new SceneGraph_DrawDesc();
-        protected PointSelDescCont                          _SelectedPoint = null;
         protected ObservableCollection<ModelSubMeshCont>    _SubMeshInfoList = new ObservableCollection<ModelSubMeshCont>();
         protected ObservableCollection<PointSelDescCont>    _PointSelList = new ObservableCollection<PointSelDescCont>();
     }
