@@ -40,13 +40,14 @@ namespace ProjectDesigner.Tests
         }
       }
     }
-    // the whole design as text, by GUIDs and types (IDs are the engine's own)
+    // the whole design as text, by GUIDs and types (IDs are the engine's own: an Index as the display group's place)
     private static List<string> Snapshot()
     {
       int iErr;
       ItemTyp tItem;
       PD_SimpleDataList l;
       List<string> lRes = new List<string>();
+      List<string> lDisp = new List<string>();
       Assert.Equal( CommonState.Result, P.GetItemList( out l, out iErr ) );
       foreach( Guid gItem in Take( l, x => x.AsGuidList ).OrderBy( g => g ) ) {
         P.GetItemTyp( gItem, out tItem, out iErr );
@@ -54,8 +55,13 @@ namespace ProjectDesigner.Tests
         P.GetItemAreaList( gItem, out l, out iErr );
         foreach( PD_ElementInfo_Common tA in Take( l, x => x.AsElementInfoCommonList ) ) {
           lRes.Add( $" area {(ItemAreaTyp)tA.SemanticTyp} {tA.SettingsFlag}" );
+          if( tA.SemanticTyp == (int)ItemAreaTyp.Desktop_Displays ) {
+            P.GetAreaParamGroupList( gItem, tA.ID, out l, out iErr );
+            lDisp = Take( l, x => x.AsElementInfoCommonList ).Select( g => g.ID.ToString() ).ToList();
+          }
           foreach( PD_ParamValueStr tP in Params( gItem, tA.ID ) ) {
-            lRes.Add( $"  param {(ParamTyp)tP.SemanticTyp} {tP.ParamValTyp} {tP.SettingsFlag} '{tP.Value}'" );
+            string sVal = (tP.SemanticTyp == (int)ParamTyp.Index) ? $"display {lDisp.IndexOf( tP.Value )}" : tP.Value;
+            lRes.Add( $"  param {(ParamTyp)tP.SemanticTyp} {tP.ParamValTyp} {tP.SettingsFlag} '{sVal}'" );
           }
           P.GetAreaInterfaceList( gItem, tA.ID, out l, out iErr );
           foreach( Guid gIf in Take( l, x => x.AsGuidList ) ) {
@@ -88,12 +94,23 @@ namespace ProjectDesigner.Tests
       Assert.Equal( CommonState.Result, P.CreateTransfer( ref gTr, Interfaces( gProjector, ItemAreaTyp.Signal_Light_Output )[0],
                                                           Interfaces( gSurface, ItemAreaTyp.Signal_Light_Input )[0], out iErr ) );
       P.GetItemAreaList( gProjector, out l, out iErr );
-      int areaID = Take( l, x => x.AsElementInfoCommonList ).First( a => a.SemanticTyp == (int)ItemAreaTyp.Signal_Image_Input ).ID;
+      PD_ElementInfo_Common[] lArea = Take( l, x => x.AsElementInfoCommonList );
+      int areaID = lArea.First( a => a.SemanticTyp == (int)ItemAreaTyp.Signal_Image_Input ).ID;
       PD_ParamValueStr tWidth = Params( gProjector, areaID ).First( p => p.SemanticTyp == (int)ParamTyp.Px_Width );
       Assert.Equal( CommonState.Result, P.SetParamValue( gProjector, tWidth.ID, "2560", out iErr ) );
-      List<string> lBefore = Snapshot();
+      areaID = lArea.First( a => a.SemanticTyp == (int)ItemAreaTyp.View ).ID;
+      PD_ParamValueStr tPosX = Params( gProjector, areaID ).First( p => p.SemanticTyp == (int)ParamTyp.Px_Pos_X );
+      Assert.Equal( CommonState.Result, P.SetParamValue( gProjector, tPosX.ID, "640", out iErr ) );
+      Guid gOut = Interfaces( gComputer, ItemAreaTyp.Signal_Image_Output )[0];
+      List<string> lBefore;
 
       try {
+        // a desktop display comes only from a file: display 4711 split in 2 columns, the computer's output on its 2nd column
+        Assert.Equal( CommonState.Result, P.SaveDesign( sFile, out iErr ) );
+        File.AppendAllLines( sFile, new[] { $"group {gComputer} 9 7 4711", $"param {gComputer} 9 7 15 0 2",
+                                            $"param {gOut} 5 19 140 0 4711", $"param {gOut} 5 19 15 0 1" } );
+        Assert.Equal( CommonState.Result, P.LoadDesign( sFile, out iErr ) );
+        lBefore = Snapshot();
         Assert.Equal( CommonState.Result, P.SaveDesign( sFile, out iErr ) );
         P.NewDesign( out iErr );
         Assert.Empty( Snapshot() );
@@ -106,6 +123,9 @@ namespace ProjectDesigner.Tests
       Assert.Equal( sFile, sName );
       Assert.Equal( lBefore, Snapshot() );
       Assert.Contains( lBefore, s => s.Contains( "Px_Width" ) && s.Contains( "'2560'" ) );
+      Assert.Contains( lBefore, s => s.Contains( "Px_Pos_X" ) && s.Contains( "'640'" ) );
+      Assert.Contains( lBefore, s => s.Contains( "Split_Cols" ) && s.Contains( "'2'" ) );
+      Assert.Contains( lBefore, s => s.Contains( "Index" ) && s.Contains( "'display 0'" ) );
       Assert.Contains( lBefore, s => s.StartsWith( $"transfer {gTr} Transfer_Light_Signal Light" ) );
     }
 

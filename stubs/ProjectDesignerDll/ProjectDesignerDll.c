@@ -49,22 +49,35 @@ enum { IT_COMPUTER = 1, IT_PROJECTOR, IT_DISPLAY, IT_CAMERA, IT_TR_IMAGE = 6, IT
        IT_IF_LIGHT_IN, IT_IF_LIGHT_OUT, IT_IF_NETWORK, IT_SURFACE, IT_TR_NETWORK, IT_EYE_POINT, IT_IF_DATA_IN,
        IT_IF_DATA_OUT, IT_TR_DATA, IT_EXPORT = 21 };
 /* ItemAreaTyp */
-enum { AT_COMMON = 2, AT_EXPLICIT_IMAGE_DEVICE, AT_IMG_IN, AT_IMG_OUT, AT_LIGHT_IN, AT_LIGHT_OUT, AT_NETWORK,
+enum { AT_VIEW = 1, AT_COMMON, AT_EXPLICIT_IMAGE_DEVICE, AT_IMG_IN, AT_IMG_OUT, AT_LIGHT_IN, AT_LIGHT_OUT, AT_NETWORK,
        AT_DESKTOP_DISPLAYS, AT_SURFACE_DEFINE, AT_EYEPOINT_POSE = 14, AT_HELPER_DATA = 16, AT_SURFACE_TYP0 = 16 };
 enum { AF_ITEM_ADD = 1, AF_ITEM_REMOVE = 2, AF_HIDDEN = 4, AF_ADD_REMOVE = 3 };
 /* ParamGroupTyp */
-enum { GT_IMAGE = 1, GT_IMAGE_SIGNAL_PLUG = 3, GT_ITEM_DESCRIPTION = 5, GT_IP, GT_SURFACE_COMMON = 8, GT_SURFACE_PLANAR,
-       GT_MODEL3D_PARAM_USE = 13, GT_EYEPOINT_POSE, GT_ITEM_TEXT, GT_SURFACE_PANADOME, GT_SURFACE_DOME, GT_SURFACE_ROUNDCAVE,
-       GT_ITEM_DESCRIPTION_COMPUTER = 20, GT_MONITOR_PANEL, GT_EXPORT_DESTINATION = 29, GT_SURFACE_DOME_EQUI = 43,
-       GT_SURFACE_CONE, GT_SURFACE_DISC };
+enum { GT_IMAGE = 1, GT_IMAGE_SIGNAL_PLUG = 3, GT_ITEM_VIEW, GT_ITEM_DESCRIPTION, GT_IP, GT_DESKTOP_DISPLAY, GT_SURFACE_COMMON,
+       GT_SURFACE_PLANAR, GT_MODEL3D_PARAM_USE = 13, GT_EYEPOINT_POSE, GT_ITEM_TEXT, GT_SURFACE_PANADOME, GT_SURFACE_DOME,
+       GT_SURFACE_ROUNDCAVE, GT_SOURCE_SPLIT_POS, GT_ITEM_DESCRIPTION_COMPUTER, GT_MONITOR_PANEL, GT_EXPORT_EXCLUDE = 23,
+       GT_EXPORT_DISPLAY_SPLIT, GT_EXPORT_MAPPING_SPECIAL, GT_EXPORT_SPECIAL, GT_EXPORT_GRID, GT_EXPORT_ADDON, GT_EXPORT_DESTINATION,
+       GT_EXPORT_DESTINATION_ADDON, GT_EXPORT_TRANSFER, GT_EXPORT_TRANSFER_REMOTE, GT_EXPORT_AUTOSTART, GT_EXPORT_SPECIAL_API,
+       GT_EXPORT_MAPPING_VCNT, GT_EXPORT_MPCDI = 37, GT_EXPORT_BLEND_SPECIAL = 40, GT_EXPORT_TRIANGULATION,
+       GT_SURFACE_DOME_EQUI = 43, GT_SURFACE_CONE, GT_SURFACE_DISC };
 enum { GF_INHERIT_FROM_INSIDE = 1, GF_READ_ONLY = 16 };
 enum { PF_MARK_CHANGED = 32 };
 /* ParamTyp */
-enum { PT_PX_WIDTH = 1, PT_PX_HEIGHT = 2, PT_IMAGE_SIGNAL_PLUG = 5, PT_NAME = 10, PT_IP_ADDRESS = 11, PT_SURFACE_TYP = 16,
+enum { PT_PX_WIDTH = 1, PT_PX_HEIGHT = 2, PT_IMAGE_SIGNAL_PLUG = 5, PT_NAME = 10, PT_IP_ADDRESS, PT_PX_POS_X, PT_PX_POS_Y,
+       PT_SPLIT_ROWS, PT_SPLIT_COLS, PT_SURFACE_TYP,
        PT_OUTSIDE_MODEL, PT_RADIUS, PT_WIDTH, PT_HEIGHT, PT_ANGLE_DLT_H, PT_ANGLE_DLT_V, PT_ANGLE_L, PT_ANGLE_R, PT_ANGLE_T,
        PT_ANGLE_B, PT_LAT_FIRST, PT_LAT_LAST, PT_DLT_WIDTH, PT_DLT_HEIGHT, PT_FILENAME, PT_EYE_X = 33, PT_EYE_Y, PT_EYE_Z,
        PT_CULL_MODE = 47, PT_SCALE, PT_SUPPRESS_ROOT, PT_TC_NORMALIZE, PT_TC_INVERT_U, PT_TC_INVERT_V, PT_TEXT,
-       PT_DESTINATION_PATH = 73, PT_FILE_PREFIX, PT_EXPORT_FORMAT, PT_IMAGE_FORMAT = 133, PT_CALC_BLEND = 135, PT_RADIUS2 = 148 };
+       PT_NO_WARP = 60, PT_NO_BLEND, PT_NO_MASK, PT_NO_BLACKLEVEL, PT_EXPORT_TO_MASTER, PT_SPLITS_KEEP, PT_SPLITS_BLANK_UNUSED,
+       PT_EXPORT_WARP_3D, PT_VC_RECTANGLE, PT_FILENAME_EXACT, PT_GRID_ROWS, PT_GRID_COLUMNS, PT_PROJECTOR_GAMMA,
+       PT_DESTINATION_PATH, PT_FILE_PREFIX, PT_EXPORT_FORMAT, PT_NO_VC, PT_SPLITS_SCALE, PT_EXT_DEFINITION_FILE, PT_SILENT,
+       PT_NO_AUTO_FILE_CREATION, PT_USE_BASE_DATA_PATH, PT_POST_PROCESS, PT_FILE_TRANSFER = 84, PT_FILE_BACKUP,
+       PT_NATIVE_WARP = 89, PT_NW_TESSELATION = 92, PT_APPLY_ON_STARTUP, PT_SECOND_WAIT, PT_MERGE_ALL, PT_SECOND_ACCESS,
+       PT_LINK_DESTINATION, PT_LINK_DESCRIPTION, PT_FILE_TRANSFER_ALL, PT_MPCDI_FORWARD = 103, PT_MPCDI_TOPDOWN,
+       PT_MPCDI_DISPLAY_SIZE, PT_MPCDI_SEPARATE_FILE, PT_MPCDI_ROTATE, PT_CNTSPACE_BLENDING = 119, PT_FORMAT_SPEZIALIZE,
+       PT_APPLY_ON_STARTUP_CONFIRM = 128, PT_NW_FEATURE_WARP, PT_NW_FEATURE_BLEND, PT_NW_FEATURE_NO_WARP_SCALE, PT_IMAGE_FORMAT = 133,
+       PT_ADAPTIVE_TRIANGULATION, PT_CALC_BLEND, PT_MPCDI_UNPACKED = 137, PT_MPCDI_NOSUBDIR, PT_INDEX = 140, PT_RADIUS2 = 148,
+       PT_MASKED_BLACKLEVEL = 150 };
 /* ParamValTyp */
 enum { VT_I32 = 3, VT_F32 = 9, VT_BOOL = 13, VT_STR = 14 };
 /* DesignProblemFlag */
@@ -76,6 +89,13 @@ typedef struct { int t; const CP* p; } CG;
 typedef struct { int t, f, tIf, qIf; const CG* g; } CA;
 typedef struct { int t, maxQ; const char* label; const CA* a; } CI;
 
+#define CP_SW(t) { t, VT_BOOL, "0" }
+#define CP_I32(t) { t, VT_I32, "0" }
+#define CP_STR(t) { t, VT_STR, "" }
+static const CP cpView[] = { CP_I32(PT_PX_POS_X), CP_I32(PT_PX_POS_Y), { 0 } };
+static const CP cpDesktop[] = { CP_I32(PT_PX_POS_X), CP_I32(PT_PX_POS_Y), { PT_PX_WIDTH, VT_I32, "1920" }, { PT_PX_HEIGHT, VT_I32, "1080" },
+  { PT_SPLIT_ROWS, VT_I32, "1" }, { PT_SPLIT_COLS, VT_I32, "1" }, { 0 } };
+static const CP cpSplitPos[] = { { PT_INDEX, VT_I32, "-1" }, CP_I32(PT_SPLIT_ROWS), CP_I32(PT_SPLIT_COLS), { 0 } };
 static const CP cpName[] = { { PT_NAME, VT_STR, "" }, { 0 } };
 static const CP cpImage[] = { { PT_PX_WIDTH, VT_I32, "1920" }, { PT_PX_HEIGHT, VT_I32, "1080" }, { 0 } };
 static const CP cpPlug[] = { { PT_IMAGE_SIGNAL_PLUG, VT_I32, "1" }, { 0 } };
@@ -94,14 +114,33 @@ static const CP cpEqui[] = { { PT_RADIUS, VT_F32, "5000" }, { PT_LAT_FIRST, VT_F
 static const CP cpCone[] = { { PT_RADIUS, VT_F32, "3000" }, { PT_RADIUS2, VT_F32, "1000" }, { PT_HEIGHT, VT_F32, "2000" }, { 0 } };
 static const CP cpDisc[] = { { PT_RADIUS, VT_F32, "3000" }, { PT_RADIUS2, VT_F32, "0" }, { 0 } };
 static const CP cpEye[] = { { PT_EYE_X, VT_F32, "0" }, { PT_EYE_Y, VT_F32, "0" }, { PT_EYE_Z, VT_F32, "0" }, { 0 } };
-static const CP cpExport[] = { { PT_EXPORT_FORMAT, VT_I32, "1" }, { PT_IMAGE_FORMAT, VT_I32, "0" },
+static const CP cpExport[] = { { PT_EXPORT_FORMAT, VT_I32, "19" }, { PT_IMAGE_FORMAT, VT_I32, "0" },
   { PT_DESTINATION_PATH, VT_STR, "" }, { PT_FILE_PREFIX, VT_STR, "" }, { 0 } };
 static const CP cpText[] = { { PT_TEXT, VT_STR, "" }, { 0 } };
+static const CP cpExclude[] = { CP_SW(PT_NO_WARP), CP_SW(PT_NO_BLEND), CP_SW(PT_NO_MASK), CP_SW(PT_NO_BLACKLEVEL), { 0 } };
+static const CP cpDisplaySplit[] = { CP_SW(PT_SPLITS_KEEP), CP_SW(PT_SPLITS_BLANK_UNUSED), CP_SW(PT_SPLITS_SCALE), { 0 } };
+static const CP cpMappingVCnt[] = { CP_SW(PT_VC_RECTANGLE), CP_SW(PT_NO_VC), { 0 } };
+static const CP cpMappingSpecial[] = { CP_SW(PT_EXPORT_WARP_3D), CP_SW(PT_EXPORT_TO_MASTER), { 0 } };
+static const CP cpSpecial[] = { CP_SW(PT_FILENAME_EXACT), CP_SW(PT_EXT_DEFINITION_FILE), CP_SW(PT_SILENT), CP_SW(PT_PROJECTOR_GAMMA), { 0 } };
+static const CP cpGrid[] = { CP_I32(PT_GRID_ROWS), CP_I32(PT_GRID_COLUMNS), { 0 } };
+static const CP cpAddon[] = { CP_SW(PT_POST_PROCESS), CP_I32(PT_FORMAT_SPEZIALIZE), { 0 } };
+static const CP cpDestAddon[] = { CP_SW(PT_NO_AUTO_FILE_CREATION), CP_SW(PT_USE_BASE_DATA_PATH), CP_SW(PT_MERGE_ALL), { 0 } };
+static const CP cpTransfer[] = { CP_SW(PT_FILE_TRANSFER), CP_SW(PT_FILE_BACKUP), CP_SW(PT_FILE_TRANSFER_ALL), CP_I32(PT_SECOND_ACCESS), { 0 } };
+static const CP cpTransferRemote[] = { CP_STR(PT_LINK_DESTINATION), CP_STR(PT_LINK_DESCRIPTION), { 0 } };
+static const CP cpAutoStart[] = { CP_SW(PT_APPLY_ON_STARTUP), CP_SW(PT_APPLY_ON_STARTUP_CONFIRM), CP_I32(PT_SECOND_WAIT), { 0 } };
+static const CP cpSpecialAPI[] = { CP_SW(PT_NATIVE_WARP), CP_SW(PT_NW_FEATURE_WARP), CP_SW(PT_NW_FEATURE_BLEND),
+  CP_SW(PT_NW_FEATURE_NO_WARP_SCALE), CP_I32(PT_NW_TESSELATION), { 0 } };
+static const CP cpMPCDI[] = { CP_SW(PT_MPCDI_FORWARD), CP_SW(PT_MPCDI_TOPDOWN), CP_SW(PT_MPCDI_DISPLAY_SIZE), CP_SW(PT_MPCDI_SEPARATE_FILE),
+  CP_SW(PT_MPCDI_ROTATE), CP_SW(PT_MPCDI_UNPACKED), CP_SW(PT_MPCDI_NOSUBDIR), { 0 } };
+static const CP cpBlendSpecial[] = { CP_SW(PT_CNTSPACE_BLENDING), CP_SW(PT_MASKED_BLACKLEVEL), { 0 } };
+static const CP cpTriangulation[] = { CP_SW(PT_ADAPTIVE_TRIANGULATION), { 0 } };
 
+static const CG cgView[] = { { GT_ITEM_VIEW, cpView }, { 0 } };
+static const CG cgDesktop[] = { { GT_DESKTOP_DISPLAY, cpDesktop }, { 0 } };
 static const CG cgDesc[] = { { GT_ITEM_DESCRIPTION, cpName }, { 0 } };
 static const CG cgDescComputer[] = { { GT_ITEM_DESCRIPTION_COMPUTER, cpName }, { 0 } };
 static const CG cgImgIn[] = { { GT_IMAGE, cpImage }, { GT_IMAGE_SIGNAL_PLUG, cpPlug }, { 0 } };
-static const CG cgImgOut[] = { { GT_IMAGE, cpImage }, { 0 } };
+static const CG cgImgOut[] = { { GT_IMAGE, cpImage }, { GT_SOURCE_SPLIT_POS, cpSplitPos }, { 0 } };
 static const CG cgIP[] = { { GT_IP, cpIP }, { 0 } };
 static const CG cgPanel[] = { { GT_MONITOR_PANEL, cpPanel }, { 0 } };
 static const CG cgSurface[] = { { GT_SURFACE_COMMON, cpSurface }, { GT_MODEL3D_PARAM_USE, cpModel }, { 0 } };
@@ -113,25 +152,30 @@ static const CG cgEqui[] = { { GT_SURFACE_DOME_EQUI, cpEqui }, { 0 } };
 static const CG cgCone[] = { { GT_SURFACE_CONE, cpCone }, { 0 } };
 static const CG cgDisc[] = { { GT_SURFACE_DISC, cpDisc }, { 0 } };
 static const CG cgEye[] = { { GT_EYEPOINT_POSE, cpEye }, { 0 } };
-static const CG cgExport[] = { { GT_EXPORT_DESTINATION, cpExport }, { GT_ITEM_TEXT, cpText }, { 0 } };
+static const CG cgExport[] = { { GT_EXPORT_EXCLUDE, cpExclude }, { GT_EXPORT_DISPLAY_SPLIT, cpDisplaySplit },
+  { GT_EXPORT_MAPPING_VCNT, cpMappingVCnt }, { GT_EXPORT_MAPPING_SPECIAL, cpMappingSpecial }, { GT_EXPORT_SPECIAL, cpSpecial },
+  { GT_EXPORT_GRID, cpGrid }, { GT_EXPORT_ADDON, cpAddon }, { GT_EXPORT_DESTINATION, cpExport }, { GT_EXPORT_DESTINATION_ADDON, cpDestAddon },
+  { GT_EXPORT_TRANSFER, cpTransfer }, { GT_EXPORT_TRANSFER_REMOTE, cpTransferRemote }, { GT_EXPORT_AUTOSTART, cpAutoStart },
+  { GT_EXPORT_SPECIAL_API, cpSpecialAPI }, { GT_EXPORT_MPCDI, cpMPCDI }, { GT_EXPORT_BLEND_SPECIAL, cpBlendSpecial },
+  { GT_EXPORT_TRIANGULATION, cpTriangulation }, { GT_ITEM_TEXT, cpText }, { 0 } };
 
 static const CA caNone[] = { { 0 } };
-static const CA caComputer[] = { { AT_COMMON, 0, 0, 0, cgDescComputer }, { AT_NETWORK, AF_ADD_REMOVE, IT_IF_NETWORK, 1, NULL },
-  { AT_DESKTOP_DISPLAYS, 0, 0, 0, NULL }, { AT_IMG_OUT, AF_ADD_REMOVE, IT_IF_IMG_OUT, 1, NULL }, { 0 } };
-static const CA caProjector[] = { { AT_COMMON, 0, 0, 0, cgDesc }, { AT_IMG_IN, 0, IT_IF_IMG_IN, 1, NULL },
+static const CA caComputer[] = { { AT_VIEW, 0, 0, 0, cgView }, { AT_COMMON, 0, 0, 0, cgDescComputer },
+  { AT_NETWORK, AF_ADD_REMOVE, IT_IF_NETWORK, 1, NULL }, { AT_DESKTOP_DISPLAYS, 0, 0, 0, NULL }, { AT_IMG_OUT, AF_ADD_REMOVE, IT_IF_IMG_OUT, 1, NULL }, { 0 } };
+static const CA caProjector[] = { { AT_VIEW, 0, 0, 0, cgView }, { AT_COMMON, 0, 0, 0, cgDesc }, { AT_IMG_IN, 0, IT_IF_IMG_IN, 1, NULL },
   { AT_LIGHT_OUT, AF_ADD_REMOVE, IT_IF_LIGHT_OUT, 1, NULL }, { 0 } };
-static const CA caDisplay[] = { { AT_COMMON, 0, 0, 0, cgDesc }, { AT_EXPLICIT_IMAGE_DEVICE, 0, 0, 0, cgPanel },
+static const CA caDisplay[] = { { AT_VIEW, 0, 0, 0, cgView }, { AT_COMMON, 0, 0, 0, cgDesc }, { AT_EXPLICIT_IMAGE_DEVICE, 0, 0, 0, cgPanel },
   { AT_IMG_IN, 0, IT_IF_IMG_IN, 1, NULL }, { 0 } };
-static const CA caCamera[] = { { AT_COMMON, 0, 0, 0, cgDesc }, { AT_NETWORK, AF_ADD_REMOVE, IT_IF_NETWORK, 1, NULL },
-  { AT_LIGHT_IN, AF_ADD_REMOVE, IT_IF_LIGHT_IN, 1, NULL }, { 0 } };
-static const CA caSurface[] = { { AT_COMMON, 0, 0, 0, cgDesc }, { AT_SURFACE_DEFINE, 0, 0, 0, cgSurface },
+static const CA caCamera[] = { { AT_VIEW, 0, 0, 0, cgView }, { AT_COMMON, 0, 0, 0, cgDesc },
+  { AT_NETWORK, AF_ADD_REMOVE, IT_IF_NETWORK, 1, NULL }, { AT_LIGHT_IN, AF_ADD_REMOVE, IT_IF_LIGHT_IN, 1, NULL }, { 0 } };
+static const CA caSurface[] = { { AT_VIEW, 0, 0, 0, cgView }, { AT_COMMON, 0, 0, 0, cgDesc }, { AT_SURFACE_DEFINE, 0, 0, 0, cgSurface },
   { AT_SURFACE_TYP0 + 1, 0, 0, 0, cgPlanar }, { AT_SURFACE_TYP0 + 2, AF_HIDDEN, 0, 0, cgCave },
   { AT_SURFACE_TYP0 + 3, AF_HIDDEN, 0, 0, cgDome }, { AT_SURFACE_TYP0 + 4, AF_HIDDEN, 0, 0, cgPanadome },
   { AT_SURFACE_TYP0 + 6, AF_HIDDEN, 0, 0, cgEqui }, { AT_SURFACE_TYP0 + 7, AF_HIDDEN, 0, 0, cgCone },
   { AT_SURFACE_TYP0 + 8, AF_HIDDEN, 0, 0, cgDisc }, { AT_LIGHT_IN, AF_ADD_REMOVE, IT_IF_LIGHT_IN, 1, NULL },
   { AT_LIGHT_OUT, AF_ADD_REMOVE, IT_IF_LIGHT_OUT, 0, NULL }, { 0 } };
-static const CA caEye[] = { { AT_COMMON, 0, 0, 0, cgDesc }, { AT_EYEPOINT_POSE, 0, 0, 0, cgEye }, { 0 } };
-static const CA caExport[] = { { AT_COMMON, 0, 0, 0, cgDesc }, { AT_HELPER_DATA, 0, 0, 0, cgExport }, { 0 } };
+static const CA caEye[] = { { AT_VIEW, 0, 0, 0, cgView }, { AT_COMMON, 0, 0, 0, cgDesc }, { AT_EYEPOINT_POSE, 0, 0, 0, cgEye }, { 0 } };
+static const CA caExport[] = { { AT_VIEW, 0, 0, 0, cgView }, { AT_COMMON, 0, 0, 0, cgDesc }, { AT_HELPER_DATA, 0, 0, 0, cgExport }, { 0 } };
 static const CA caIfImgIn[] = { { AT_IMG_IN, 0, 0, 0, cgImgIn }, { 0 } };
 static const CA caIfImgOut[] = { { AT_IMG_OUT, 0, 0, 0, cgImgOut }, { 0 } };
 static const CA caIfNetwork[] = { { AT_NETWORK, 0, 0, 0, cgIP }, { 0 } };
@@ -148,7 +192,7 @@ static const CI cCatalogue[] = {
 
 /* ---- Design ---- */
 typedef struct { int id, t, f, vt; const char* def; char v[1024]; } Param;
-typedef struct { int id, t, f, q; Param* p; } Group;
+typedef struct { int id, t, f, q, fid; Param* p; } Group;  /* fid: its ID in the file it was loaded from */
 typedef struct { int id, t, f, tIf, q; Group* g; } Area;
 typedef struct {
   PD_GUID g, par; int t, parArea, q; Area* a;
@@ -327,7 +371,7 @@ static Param* param_find( Design* d, Item* it, int id, Group** ppG, Item** ppOwn
 static Param* param_typ( Item* it, int tArea, int tGroup, int tParam )
 {
   Area* pa = area_typ( it, tArea );
-  for( int g = 0; pa && (g < pa->q); ++g ) {
+  for( int g = pa ? pa->q - 1 : -1; g >= 0; --g ) {  /* the last one: a group just loaded */
     if( pa->g[g].t != tGroup ) { continue; }
     for( int p = 0; p < pa->g[g].q; ++p ) { if( pa->g[g].p[p].t == tParam ) { return( &pa->g[g].p[p] ); } }
   }
@@ -389,6 +433,18 @@ static void surface_sync_areas( Item* it, int bNotify )
     }
   }
 }
+static void group_init( Design* d, Group* pg, const CG* cg )
+{
+  const CP* cp;
+  pg->id = d->nextId++; pg->t = cg->t;
+  for( cp = cg->p; cp->t; ++cp ) { pg->q++; }
+  pg->p = (Param*)calloc( pg->q, sizeof( Param ) );
+  for( int p = 0; p < pg->q; ++p ) {
+    cp = &cg->p[p];
+    pg->p[p].id = d->nextId++; pg->p[p].t = cp->t; pg->p[p].vt = cp->vt; pg->p[p].def = cp->def;
+    strcpy( pg->p[p].v, cp->def );
+  }
+}
 /* an item of type t from the catalogue; bInterfaces: also the interfaces a new item starts with */
 static Item* item_new( Design* d, int t, const PD_GUID* g, const PD_GUID* par, int parArea, int bInterfaces )
 {
@@ -409,22 +465,17 @@ static Item* item_new( Design* d, int t, const PD_GUID* g, const PD_GUID* par, i
     pa->id = d->nextId++; pa->t = ca->t; pa->f = ca->f; pa->tIf = ca->tIf;
     for( cg = ca->g; cg && cg->t; ++cg ) { pa->q++; }
     pa->g = (Group*)calloc( pa->q ? pa->q : 1, sizeof( Group ) );
-    for( int gi = 0; gi < pa->q; ++gi ) {
-      Group* pg = &pa->g[gi];
-      const CP* cp;
-      pg->id = d->nextId++; pg->t = ca->g[gi].t;
-      for( cp = ca->g[gi].p; cp->t; ++cp ) { pg->q++; }
-      pg->p = (Param*)calloc( pg->q, sizeof( Param ) );
-      for( int p = 0; p < pg->q; ++p ) {
-        cp = &ca->g[gi].p[p];
-        pg->p[p].id = d->nextId++; pg->p[p].t = cp->t; pg->p[p].vt = cp->vt; pg->p[p].def = cp->def;
-        strcpy( pg->p[p].v, cp->def );
-      }
-    }
+    for( int gi = 0; gi < pa->q; ++gi ) { group_init( d, &pa->g[gi], &ca->g[gi] ); }
   }
   if( c->label[0] ) {
     Param* pn = param_typ( it, AT_COMMON, (t == IT_COMPUTER) ? GT_ITEM_DESCRIPTION_COMPUTER : GT_ITEM_DESCRIPTION, PT_NAME );
     if( pn ) { sprintf( pn->v, "%s %d", c->label, item_count( d, t ) + 1 ); }
+  }
+  if( param_typ( it, AT_VIEW, GT_ITEM_VIEW, PT_PX_POS_X ) ) {  /* a node: the next slot of a grid by the number of nodes */
+    int n = 0;
+    for( int i = 0; i < d->q; ++i ) { n += !is_if( d->it[i]->t ) && !is_tr( d->it[i]->t ); }
+    sprintf( param_typ( it, AT_VIEW, GT_ITEM_VIEW, PT_PX_POS_X )->v, "%d", (n % 4) * 300 );
+    sprintf( param_typ( it, AT_VIEW, GT_ITEM_VIEW, PT_PX_POS_Y )->v, "%d", (n / 4) * 250 );
   }
   item_add( d, it );
   for( int a = 0; bInterfaces && (a < it->q); ++a ) {
@@ -599,6 +650,7 @@ static int design_save( Design* d, const char* sFile )
     }
     for( int a = 0; a < it->q; ++a ) {
       for( int gi = 0; gi < it->a[a].q; ++gi ) {
+        if( it->a[a].t == AT_DESKTOP_DISPLAYS ) { fprintf( f, "group %s %d %d %d\n", g, it->a[a].t, it->a[a].g[gi].t, it->a[a].g[gi].id ); }
         for( int p = 0; p < it->a[a].g[gi].q; ++p ) {
           fprintf( f, "param %s %d %d %d %d ", g, it->a[a].t, it->a[a].g[gi].t, it->a[a].g[gi].p[p].t, it->a[a].g[gi].p[p].f );
           put_esc( f, it->a[a].g[gi].p[p].v );
@@ -660,6 +712,15 @@ static int load_line( Design* d, char* s )
     p->f = t;
     return( PD_OK );
   }
+  if( !strcmp( w, "group" ) ) {  /* a desktop display: only ever from a file */
+    Area* pa = area_typ( it, AT_DESKTOP_DISPLAYS );
+    if( (sscanf( s, "%d %d %d", &ta, &tg, &t ) != 3) || (pa == NULL) || (ta != pa->t) || (tg != GT_DESKTOP_DISPLAY) ) { return( PD_E_FORMAT ); }
+    pa->g = (Group*)realloc( pa->g, (pa->q + 1) * sizeof( Group ) );
+    memset( &pa->g[pa->q], 0, sizeof( Group ) );
+    group_init( d, &pa->g[pa->q], cgDesktop );
+    pa->g[pa->q++].fid = t;
+    return( PD_OK );
+  }
   if( it->t != IT_SURFACE ) { return( PD_E_FORMAT ); }
   if( !strcmp( w, "csv" ) ) { unesc( s ); free( it->csv ); it->csv = str_dup( s ); return( PD_OK ); }
   if( !strcmp( w, "point" ) ) {
@@ -703,7 +764,14 @@ static int design_load( const char* sFile, Design** ppD )
   }
   free( buf );
   if( iErr != PD_OK ) { design_free( d ); return( iErr ); }
-  for( int i = 0; i < d->q; ++i ) { if( d->it[i]->t == IT_SURFACE ) { surface_sync_areas( d->it[i], 0 ); } }
+  for( int i = 0; i < d->q; ++i ) {
+    Param* p = param_typ( d->it[i], AT_IMG_OUT, GT_SOURCE_SPLIT_POS, PT_INDEX );  /* the display's ID in the file: its ID now */
+    Area* pa = p ? area_typ( item_parent( d, d->it[i] ), AT_DESKTOP_DISPLAYS ) : NULL;
+    int id = -1;
+    for( int g = 0; pa && (g < pa->q); ++g ) { if( pa->g[g].fid == atoi( p->v ) ) { id = pa->g[g].id; } }
+    if( p ) { sprintf( p->v, "%d", id ); }
+    if( d->it[i]->t == IT_SURFACE ) { surface_sync_areas( d->it[i], 0 ); }
+  }
   *ppD = d;
   return( PD_OK );
 }

@@ -28,7 +28,6 @@ namespace ProjectDesignViewModel
     public void Init( SkinTyp tSkin )
     {
       int iErr;
-      _tSkin = tSkin;
       CheckResult( DllProxy.Instance.RegisterEventNotifyCB( _EventNotifyCB, out iErr ), iErr, "Init" );
       RebuildDesign();
     }
@@ -37,11 +36,6 @@ namespace ProjectDesignViewModel
     public override Dispatcher Dispatcher
     {
       get { return( _Dispatcher ); }
-    }
-    /// <summary>The skin the design is shown with.</summary>
-    public SkinTyp SkinTyp
-    {
-      get { return( _tSkin ); }
     }
     /// <summary>The design's nodes (items; interfaces are in their areas' SubNodes).</summary>
     public ObservableCollection<ViewModel_Node> Nodes { get; } = new ObservableCollection<ViewModel_Node>();
@@ -548,7 +542,6 @@ namespace ProjectDesignViewModel
 
     private readonly Dispatcher _Dispatcher;
     private readonly EventNotifyCB _EventNotifyCB;
-    private SkinTyp _tSkin;
     private ViewModel_Node _SelectedNode;
     private PD_CommonViewParam _ViewParam = new PD_CommonViewParam( false );
     private bool _bExtendedFeature;

@@ -33,17 +33,15 @@ namespace ProjectDesignViewModel
     {
       get { return( _sName ); }
     }
-    /// <summary>Position on the design, in design units (its Item_View group's Px_Pos_X); set writes it to the engine.</summary>
+    /// <summary>Position on the design, in design units (the engine's View area, Item_View group, Px_Pos_X parameter).</summary>
     public double X
     {
-      get { return( _X ); }
-      set { SetPos( ParamTyp.Px_Pos_X, ref _X, value, "X" ); }
+      get { return( GetPos( ParamTyp.Px_Pos_X ) ); }
     }
-    /// <summary>Position on the design, in design units (its Item_View group's Px_Pos_Y); set writes it to the engine.</summary>
+    /// <summary>Position on the design, in design units (the engine's View area, Item_View group, Px_Pos_Y parameter).</summary>
     public double Y
     {
-      get { return( _Y ); }
-      set { SetPos( ParamTyp.Px_Pos_Y, ref _Y, value, "Y" ); }
+      get { return( GetPos( ParamTyp.Px_Pos_Y ) ); }
     }
     /// <summary>Whether the node is selected; ViewModel.SelectedNode follows it.</summary>
     public bool IsSelected
@@ -75,8 +73,6 @@ namespace ProjectDesignViewModel
 
     /// <summary>The node's areas (ViewModel_NodeElement_Area).</summary>
     public ObservableCollection<ViewModel_NodeElement> NodeElements { get; } = new ObservableCollection<ViewModel_NodeElement>();
-    /// <summary>The interface nodes of all its areas.</summary>
-    public ObservableCollection<ViewModel_Node> SubNodes { get; } = new ObservableCollection<ViewModel_Node>();
     /// <summary>The desktop display groups (ParamGroupTyp.Desktop_Display) of its Desktop_Displays area.</summary>
     public ObservableCollection<ViewModel_NodeElement_ParamGroup> DesktopDisplaysInfo { get; } = new ObservableCollection<ViewModel_NodeElement_ParamGroup>();
 
@@ -134,10 +130,12 @@ namespace ProjectDesignViewModel
       if( guid == _GUID ) {
         return( this );
       }
-      foreach( ViewModel_Node tSub in SubNodes ) {
-        ViewModel_Node tFound = tSub.FindNode( guid );
-        if( tFound != null ) {
-          return( tFound );
+      foreach( ViewModel_NodeElement tArea in NodeElements ) {
+        foreach( ViewModel_Node tSub in ((ViewModel_NodeElement_Area)tArea).SubNodes ) {
+          ViewModel_Node tFound = tSub.FindNode( guid );
+          if( tFound != null ) {
+            return( tFound );
+          }
         }
       }
       return( null );
@@ -148,12 +146,10 @@ namespace ProjectDesignViewModel
     {
       PD_ElementInfo_Common[] lArea = _ViewModel.GetAreaList( _GUID );
       bool bAreas = ViewModel.SyncList( NodeElements, lArea, i => new ViewModel_NodeElement_Area( _ViewModel, i, this ) );
-      List<ViewModel_Node> lSub = new List<ViewModel_Node>();
       List<ViewModel_NodeElement_ParamGroup> lDisplay = new List<ViewModel_NodeElement_ParamGroup>();
       foreach( ViewModel_NodeElement tEl in NodeElements ) {
         ViewModel_NodeElement_Area area = (ViewModel_NodeElement_Area)tEl;
         area.Sync( _GUID );
-        lSub.AddRange( area.SubNodes );
         if( area.SemanticTyp == (int)ItemAreaTyp.Desktop_Displays ) {
           foreach( ViewModel_NodeElement tPG in area.NodeElements ) {
             if( tPG.SemanticTyp == (int)ParamGroupTyp.Desktop_Display ) {
@@ -162,7 +158,6 @@ namespace ProjectDesignViewModel
           }
         }
       }
-      ViewModel.SyncTo( SubNodes, lSub );
       ViewModel.SyncTo( DesktopDisplaysInfo, lDisplay );
       if( bAreas ) {
         foreach( string sArea in new string[] { "Area_Image_Signal_In", "Area_Image_Signal_Out", "Area_Light_Signal_In", "Area_Light_Signal_Out",
@@ -177,8 +172,14 @@ namespace ProjectDesignViewModel
         _sName = sName;
         OnPropertyChanged( "Name", true );
       }
-      ReadPos( ParamTyp.Px_Pos_X, ref _X, "X" );
-      ReadPos( ParamTyp.Px_Pos_Y, ref _Y, "Y" );
+    }
+
+    /// <summary>Raises X or Y when p is one of the node's position parameters.</summary>
+    internal void OnParamValueChanged( ViewModel_NodeElement_Param p )
+    {
+      if( (p == PosParam( ParamTyp.Px_Pos_X )) || (p == PosParam( ParamTyp.Px_Pos_Y )) ) {
+        OnPropertyChanged( (p.SemanticTyp == (int)ParamTyp.Px_Pos_X) ? "X" : "Y", true );
+      }
     }
 
     /// <summary>The name of a node without a name parameter.</summary>
@@ -190,31 +191,19 @@ namespace ProjectDesignViewModel
     {
       return( FindGroup( tGroup )?.GetParam_ByTyp( (int)tParam ) );
     }
-    private void ReadPos( ParamTyp tParam, ref double vPos, string sProp )
+    private ViewModel_NodeElement_Param PosParam( ParamTyp tParam )
+    {
+      return( GetParam_ByTyp( (int)ItemAreaTyp.View, (int)ParamGroupTyp.Item_View, (int)tParam ) );
+    }
+    private double GetPos( ParamTyp tParam )
     {
       double v;
-      string sVal = FindParam( ParamGroupTyp.Item_View, tParam )?.Value;
-      if( (sVal != null) && double.TryParse( sVal, NumberStyles.Float, CommonHlp.cDefaultNumberFormat, out v ) && (v != vPos) ) {
-        vPos = v;
-        OnPropertyChanged( sProp, true );
-      }
-    }
-    private void SetPos( ParamTyp tParam, ref double vPos, double v, string sProp )
-    {
-      if( vPos != v ) {
-        vPos = v;
-        OnPropertyChanged( sProp, true );
-        ViewModel_NodeElement_Param p = FindParam( ParamGroupTyp.Item_View, tParam );
-        if( p != null ) {
-          p.Value = Math.Round( v ).ToString( CommonHlp.cDefaultNumberFormat );
-        }
-      }
+      string sVal = PosParam( tParam )?.Value;
+      return( ((sVal != null) && double.TryParse( sVal, NumberStyles.Float, CommonHlp.cDefaultNumberFormat, out v )) ? v : 0 );
     }
 
     protected readonly Guid _GUID;
     protected string _sName = string.Empty;
-    protected double _X;
-    protected double _Y;
     protected bool _bSelected;
     protected bool _bNetClientOnline;
   }

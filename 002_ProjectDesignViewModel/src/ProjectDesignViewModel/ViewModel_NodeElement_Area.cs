@@ -30,26 +30,15 @@ namespace ProjectDesignViewModel
     public ObservableCollection<ViewModel_NodeElement> NodeElements { get; } = new ObservableCollection<ViewModel_NodeElement>();
     /// <summary>The interface nodes (ViewModel_InterfaceNode) placed in this area.</summary>
     public ObservableCollection<ViewModel_Node> SubNodes { get; } = new ObservableCollection<ViewModel_Node>();
-    /// <summary>The node the area belongs to.</summary>
-    public ViewModel_Node Node
-    {
-      get { return( Parent as ViewModel_Node ); }
-    }
     /// <summary>Whether interface items can be added to this area (ItemAreaSettingFlag.Item_Add).</summary>
     public bool CanAddItem
     {
       get { return( (SettingsFlag & (int)ItemAreaSettingFlag.Item_Add) != 0 ); }
     }
 
-    /// <summary>Re-reads the area's groups and interface items from the engine.</summary>
+    /// <summary>Re-reads the area's interface items, then its groups (a new group with its parameters), from the engine.</summary>
     internal void Sync( Guid guidItem )
     {
-      PD_ElementInfo_Common[] lGroup = _ViewModel.GetParamGroupList( guidItem, ID );
-      ViewModel.SyncList( NodeElements, lGroup, i => new ViewModel_NodeElement_ParamGroup( _ViewModel, i, this ) );
-      foreach( ViewModel_NodeElement tEl in NodeElements ) {
-        ((ViewModel_NodeElement_ParamGroup)tEl).Sync( guidItem );
-      }
-
       Guid[] lIf = _ViewModel.GetInterfaceList( guidItem, ID );
       for( int vIdx = SubNodes.Count - 1; vIdx >= 0; vIdx-- ) {
         if( Array.IndexOf( lIf, SubNodes[vIdx].GUID ) < 0 ) {
@@ -70,6 +59,16 @@ namespace ProjectDesignViewModel
         } else {
           tIf.Sync();
         }
+      }
+
+      PD_ElementInfo_Common[] lGroup = _ViewModel.GetParamGroupList( guidItem, ID );
+      ViewModel.SyncList( NodeElements, lGroup, i => {
+        ViewModel_NodeElement_ParamGroup pg = new ViewModel_NodeElement_ParamGroup( _ViewModel, i, this );
+        pg.Sync( guidItem );
+        return( pg );
+      } );
+      foreach( ViewModel_NodeElement tEl in NodeElements ) {
+        ((ViewModel_NodeElement_ParamGroup)tEl).Sync( guidItem );
       }
     }
   }

@@ -55,6 +55,7 @@ namespace ProjectDesignViewModel
     public void OnParamElement_ValueChanged( ParamElement e )
     {
       OnPropertyChanged( "Value", true );
+      Node?.OnParamValueChanged( this );
     }
     public void OnParamElement_SettingsChanged( ParamElement e )
     {

@@ -10,7 +10,6 @@ namespace ProjectDesignViewModel
       : base( viewModel, -1, (int)info.ItemTyp, 0, viewModel )
     {
       _GUID = info.GUID;
-      _tSignal = info.SignalClassTyp;
       InterfaceOut = ifOut;
       InterfaceIn = ifIn;
     }
@@ -19,20 +18,11 @@ namespace ProjectDesignViewModel
     {
       get { return( _GUID ); }
     }
-    public ItemTyp ItemTyp
-    {
-      get { return( (ItemTyp)_tSemantic ); }
-    }
-    public SignalClassTyp SignalClassTyp
-    {
-      get { return( _tSignal ); }
-    }
     /// <summary>The output side of the link.</summary>
     public ViewModel_InterfaceNode InterfaceOut { get; }
     /// <summary>The input side of the link.</summary>
     public ViewModel_InterfaceNode InterfaceIn { get; }
 
     private readonly Guid _GUID;
-    private readonly SignalClassTyp _tSignal;
   }
 }
