@@ -236,7 +236,8 @@ static void MakeShape( const PD_3DModelParam* p )
   const float PI = 3.14159265f;
   float r = p->Radius > 0 ? p->Radius : 1, r2 = p->Radius2;
   float w = p->vDim[0] > 0 ? p->vDim[0] : 1, h = p->vDim[1] > 0 ? p->vDim[1] : 1;
-  float aw = p->vAngleDlt[0] > 0 ? p->vAngleDlt[0] : 2 * PI, ah = p->vAngleDlt[1] > 0 ? p->vAngleDlt[1] : PI / 2;
+  /* the angles come in degrees, as the design's parameters hold them */
+  float aw = p->vAngleDlt[0] > 0 ? p->vAngleDlt[0] * PI / 180 : 2 * PI, ah = p->vAngleDlt[1] > 0 ? p->vAngleDlt[1] * PI / 180 : PI / 2;
   const char* sName = clSurfaceName[p->tSurface >= 0 && p->tSurface <= 8 ? p->tSurface : 0];
   PD_3DModelSubMeshInfo* m;
   int i, j;

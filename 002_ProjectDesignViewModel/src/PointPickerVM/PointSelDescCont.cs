@@ -8,68 +8,18 @@ namespace PointPickerVM
     /// </summary>
     public class PointSelDescCont : INotifyPropertyChanged
     {
-        public PointSelDescCont(ref PDProxy.PD_3DModelPoint src, ViewModel vm)
+        public PointSelDescCont(ref PDProxy.PD_3DModelPoint src)
         {
-            _ViewModel = vm;
-
             this.Set(ref src);
         }
 
         #region PDLL-client accessible
-
-        public ViewModel ViewModel
-        {
-            get
-            {
-                return _ViewModel;
-            }
-        }
 
         public ulong ID
         {
             get
             {
                 return _ID;
-            }
-        }
-
-        public string CoordDesc
-        {
-            get
-            {
-                return $"{_CoordX} {_CoordY} {_CoordZ}";
-            }
-        }
-
-        public string PtDesc
-        {
-            get
-            {
-                return _iPt.ToString();
-            }
-        }
-
-        public string Desc
-        {
-            get
-            {
-                return _Desc;
-            }
-            set
-            {
-                if (_Desc != value)
-                {
-                    PDProxy.PD_3DModelPoint tmp = new PDProxy.PD_3DModelPoint();
-
-                    this.Get(ref tmp);
-                    tmp._Desc = value;
-                    if (PPProxy.DllProxy.Set3DPointSelDesc(ref tmp, _ID) > 0)
-                    {
-                        _Desc = value;
-                    }
-
-                    OnPropertyChanged("Desc");
-                }
             }
         }
 
@@ -93,78 +43,6 @@ namespace PointPickerVM
                     }
 
                     OnPropertyChanged("IsUsed");
-                }
-            }
-        }
-
-        public float CoordX
-        {
-            get
-            {
-                return _CoordX;
-            }
-            set
-            {
-                if (_CoordX != value)
-                {
-                    PDProxy.PD_3DModelPoint tmp = new PDProxy.PD_3DModelPoint();
-
-                    this.Get(ref tmp);
-                    tmp._CoordX = value;
-                    if (PPProxy.DllProxy.Set3DPointSelDesc(ref tmp, _ID) > 0)
-                    {
-                        _CoordX = value;
-                    }
-
-                    OnPropertyChanged("CoordX");
-                }
-            }
-        }
-
-        public float CoordY
-        {
-            get
-            {
-                return _CoordY;
-            }
-            set
-            {
-                if (_CoordY != value)
-                {
-                    PDProxy.PD_3DModelPoint tmp = new PDProxy.PD_3DModelPoint();
-
-                    this.Get(ref tmp);
-                    tmp._CoordY = value;
-                    if (PPProxy.DllProxy.Set3DPointSelDesc(ref tmp, _ID) > 0)
-                    {
-                        _CoordY = value;
-                    }
-
-                    OnPropertyChanged("CoordY");
-                }
-            }
-        }
-
-        public float CoordZ
-        {
-            get
-            {
-                return _CoordZ;
-            }
-            set
-            {
-                if (_CoordZ != value)
-                {
-                    PDProxy.PD_3DModelPoint tmp = new PDProxy.PD_3DModelPoint();
-
-                    this.Get(ref tmp);
-                    tmp._CoordZ = value;
-                    if (PPProxy.DllProxy.Set3DPointSelDesc(ref tmp, _ID) > 0)
-                    {
-                        _CoordZ = value;
-                    }
-
-                    OnPropertyChanged("CoordZ");
                 }
             }
         }
@@ -230,7 +108,5 @@ namespace PointPickerVM
         protected float             _TCW = 0;
         protected string            _Desc = string.Empty;
         protected bool              _bUse = false;
-
-        protected ViewModel         _ViewModel = null;
     }
 }

@@ -125,7 +125,7 @@ namespace PointPickerVM
                     }
                     if (cont == null)
                     {
-                        cont = new PointSelDescCont(ref pt, this);
+                        cont = new PointSelDescCont(ref pt);
                         _PointSelList.Add(cont);
                     }
                     else
@@ -154,7 +154,7 @@ namespace PointPickerVM
 
                         for (ulong i = 0; i < listSz; ++i)
                         {
-                            _PointSelList.Add(new PointSelDescCont(ref ptList[i], this));
+                            _PointSelList.Add(new PointSelDescCont(ref ptList[i]));
                         }
                     }
                     DllProxy.ClearDynDataList(out list);
