@@ -66,6 +66,18 @@ namespace InterfaceNodeAdorner
 
         public ICommand OnCmd => _Cmd;
 
+        /// <summary>
+        /// Nodes and links come and go while the adorner stays, so the candidates are surveyed
+        /// again whenever their list is opened.
+        /// </summary>
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+
+            if (Template.FindName("_CandidatesBox", this) is ComboBox tBox)
+                tBox.DropDownOpened += (s, e) => OnIsConnectedChanged(new DependencyPropertyChangedEventArgs(IsConnectedProperty, IsConnected, IsConnected));
+        }
+
         private static void IsConnected_PropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
         {
             ((View_Base)obj).OnIsConnectedChanged(args);

@@ -44,25 +44,25 @@ namespace DesktopConfigCtrl
         public double CntOffsY => _CntOffsY;
 
         /// <summary>
-        /// The parts are rebuilt for a new group and whenever one of its parameter values changes.
+        /// The parts are rebuilt for a new group and whenever one of its parameter values changes;
+        /// the weak subscription lets a discarded view go.
         /// </summary>
         private void Control_DataContextChanged(object sender, DependencyPropertyChangedEventArgs args)
         {
             if (args.OldValue is ViewModel_NodeElement_ParamGroup PGOld)
                 foreach (ViewModel_NodeElement tEl in PGOld.NodeElements)
-                    tEl.PropertyChanged -= Param_PropertyChanged;
+                    PropertyChangedEventManager.RemoveHandler(tEl, Param_PropertyChanged, "Value");
 
             if (args.NewValue is ViewModel_NodeElement_ParamGroup PGNew)
                 foreach (ViewModel_NodeElement tEl in PGNew.NodeElements)
-                    tEl.PropertyChanged += Param_PropertyChanged;
+                    PropertyChangedEventManager.AddHandler(tEl, Param_PropertyChanged, "Value");
 
             CreateDisplayParts();
         }
 
         private void Param_PropertyChanged(object sender, PropertyChangedEventArgs args)
         {
-            if (args.PropertyName == "Value")
-                CreateDisplayParts();
+            CreateDisplayParts();
         }
 
         private void CreateDisplayParts()
