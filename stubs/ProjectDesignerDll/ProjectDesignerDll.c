@@ -19,7 +19,7 @@
 #endif
 
 enum { PD_OK, PD_E_ARG, PD_E_NOT_FOUND, PD_E_NOT_ALLOWED, PD_E_FILE, PD_E_FORMAT, PD_E_VALUE, PD_E_NO_DATA,
-       PD_E_NO_CLIENT, PD_E_MEMORY, PD_E_INVALID_MODEL, PD_E_SIGNAL, PD_E_SAME_ITEM, PD_E_LINKED };
+       PD_E_NO_CLIENT, PD_E_INVALID_MODEL, PD_E_SIGNAL, PD_E_SAME_ITEM, PD_E_LINKED };
 
 /* layouts of the PDProxy structs (8-bit text) */
 typedef struct { uint32_t d1; uint16_t d2, d3; uint8_t d4[8]; } PD_GUID;
@@ -60,7 +60,7 @@ enum { GT_IMAGE = 1, GT_IMAGE_SIGNAL_PLUG = 3, GT_ITEM_VIEW, GT_ITEM_DESCRIPTION
        GT_EXPORT_DESTINATION_ADDON, GT_EXPORT_TRANSFER, GT_EXPORT_TRANSFER_REMOTE, GT_EXPORT_AUTOSTART, GT_EXPORT_SPECIAL_API,
        GT_EXPORT_MAPPING_VCNT, GT_EXPORT_MPCDI = 37, GT_EXPORT_BLEND_SPECIAL = 40, GT_EXPORT_TRIANGULATION,
        GT_SURFACE_DOME_EQUI = 43, GT_SURFACE_CONE, GT_SURFACE_DISC };
-enum { GF_INHERIT_FROM_INSIDE = 1, GF_READ_ONLY = 16 };
+enum { GF_INHERIT_FROM_INSIDE = 1 };
 enum { PF_MARK_CHANGED = 32 };
 /* ParamTyp */
 enum { PT_PX_WIDTH = 1, PT_PX_HEIGHT = 2, PT_IMAGE_SIGNAL_PLUG = 5, PT_NAME = 10, PT_IP_ADDRESS, PT_PX_POS_X, PT_PX_POS_Y,
@@ -192,7 +192,7 @@ static const CI cCatalogue[] = {
 
 /* ---- Design ---- */
 typedef struct { int id, t, f, vt; const char* def; char v[1024]; } Param;
-typedef struct { int id, t, f, q, fid; Param* p; } Group;  /* fid: its ID in the file it was loaded from */
+typedef struct { int id, t, q, fid; Param* p; } Group;  /* fid: its ID in the file it was loaded from */
 typedef struct { int id, t, f, tIf, q; Group* g; } Area;
 typedef struct {
   PD_GUID g, par; int t, parArea, q; Area* a;
@@ -965,7 +965,7 @@ PD_API(int) PD_GetAreaParamGroupList( PD_GUID g, int32_t areaID, PD_SimpleDataLi
         for( int gi = 0; gi < f->a[a].q; ++gi ) {
           if( pass == 0 ) { qMax++; continue; }
           p[q].ID = f->a[a].g[gi].id; p[q].tSemantic = f->a[a].g[gi].t;
-          p[q++].fSettings = f->a[a].g[gi].f | ((f != it) ? GF_INHERIT_FROM_INSIDE : 0);
+          p[q++].fSettings = (f != it) ? GF_INHERIT_FROM_INSIDE : 0;
         }
       }
     }
@@ -1004,7 +1004,6 @@ PD_API(int) PD_SetParamValue( PD_GUID g, int32_t paramID, const char* sValue )
   int iErr;
   if( sValue == NULL ) { return( PD_E_ARG ); }
   if( p == NULL ) { return( PD_E_NOT_FOUND ); }
-  if( pg->f & GF_READ_ONLY ) { return( PD_E_NOT_ALLOWED ); }
   if( (iErr = value_check( p->vt, sValue )) != PD_OK ) { return( iErr ); }
   if( (p->t == PT_SURFACE_TYP) && ((atoi( sValue ) < 1) || (atoi( sValue ) > 8)) ) { return( PD_E_VALUE ); }
   strcpy( p->v, sValue );

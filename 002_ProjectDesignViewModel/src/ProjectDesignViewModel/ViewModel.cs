@@ -323,6 +323,7 @@ namespace ProjectDesignViewModel
       for( int vIdx = Nodes.Count - 1; vIdx >= 0; vIdx-- ) {
         RemoveNode( Nodes, vIdx );
       }
+      TransferNodes.Clear();
       foreach( Guid guid in GetGuidList( DllProxy.Instance.GetItemList( out PD_SimpleDataList l, out iErr ), ref l ) ) {
         AddNode( guid, GetItemTyp( guid ) );
       }
