@@ -13,6 +13,15 @@ namespace ProjectDesigner.Tests
   {
     private static DllProxy P => DllProxy.Instance;
 
+    /// <summary>Starts from an empty design: a design file with no items.</summary>
+    private static void NewDesign( out int iErr )
+    {
+      string sFile = Path.Combine( Path.GetTempPath(), $"dllproxy_{Guid.NewGuid():N}.pd" );
+      File.WriteAllText( sFile, "PDDESIGN 1\n" );
+      P.LoadDesign( sFile, out iErr );
+      File.Delete( sFile );
+    }
+
     private static T[] Take<T>( PD_SimpleDataList l, Func<PD_SimpleDataList, T[]> fGet )
     {
       T[] lRes = fGet( l ) ?? new T[0];
@@ -87,7 +96,7 @@ namespace ProjectDesigner.Tests
       PD_SimpleDataList l;
       string sFile = Path.Combine( Path.GetTempPath(), $"dllproxy_{Guid.NewGuid():N}.pd" );
 
-      P.NewDesign( out iErr );
+      NewDesign( out iErr );
       Assert.Equal( CommonState.Result, P.CreateItem( ItemTyp.Projector, ref gProjector, out iErr ) );
       Assert.Equal( CommonState.Result, P.CreateItem( ItemTyp.Surface_Regular, ref gSurface, out iErr ) );
       Assert.Equal( CommonState.Result, P.CreateItem( ItemTyp.Computer, ref gComputer, out iErr ) );
@@ -112,7 +121,7 @@ namespace ProjectDesigner.Tests
         Assert.Equal( CommonState.Result, P.LoadDesign( sFile, out iErr ) );
         lBefore = Snapshot();
         Assert.Equal( CommonState.Result, P.SaveDesign( sFile, out iErr ) );
-        P.NewDesign( out iErr );
+        NewDesign( out iErr );
         Assert.Empty( Snapshot() );
         Assert.Equal( CommonState.Result, P.LoadDesign( sFile, out iErr ) );
       } finally {
@@ -136,7 +145,7 @@ namespace ProjectDesigner.Tests
       Guid gItem = Guid.Empty;
       List<PD_NotifyEvent> lEvents = new List<PD_NotifyEvent>();
 
-      P.NewDesign( out iErr );
+      NewDesign( out iErr );
       Assert.Equal( CommonState.Result, P.RegisterEventNotifyCB( ( lEv, qEv, pArgs ) => lEvents.AddRange( lEv ), out iErr ) );
       try {
         GC.Collect();
@@ -154,7 +163,7 @@ namespace ProjectDesigner.Tests
       int iErr;
       Guid gA = Guid.Empty, gB = Guid.Empty;
 
-      P.NewDesign( out iErr );
+      NewDesign( out iErr );
       Assert.Equal( CommonState.Error, P.DestroyItem( Guid.NewGuid(), out int iErrDestroy ) );
       Assert.NotEqual( 0, iErrDestroy );
       P.CreateItem( ItemTyp.Projector, ref gA, out iErr );

@@ -40,12 +40,6 @@ namespace PDProxy
       iErr = PD_RegisterEventNotifyCB( cb, IntPtr.Zero );
       return( ToState( iErr ) );
     }
-    /// <summary>Drops the current design and starts an empty one (Design_New).</summary>
-    public CommonState NewDesign( out int iErr )
-    {
-      iErr = PD_NewDesign();
-      return( ToState( iErr ) );
-    }
     /// <summary>Loads a .pd file as the current design (Design_New on success; the old design stays on failure).</summary>
     public CommonState LoadDesign( string sFile, out int iErr )
     {
@@ -272,7 +266,6 @@ namespace PDProxy
 
     #region Native
     [DllImport(cDll)] private static extern int PD_RegisterEventNotifyCB( EventNotifyCB cb, IntPtr pArgs );
-    [DllImport(cDll)] private static extern int PD_NewDesign();
     [DllImport(cDll)] private static extern int PD_LoadDesign( [MarshalAs(UnmanagedType.LPStr)] string sFile );
     [DllImport(cDll)] private static extern int PD_SaveDesign( [MarshalAs(UnmanagedType.LPStr)] string sFile );
     [DllImport(cDll)] private static extern int PD_GetDesignFileName( [MarshalAs(UnmanagedType.LPStr)] StringBuilder sb, Int32 qSb );

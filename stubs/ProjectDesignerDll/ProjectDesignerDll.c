@@ -796,14 +796,6 @@ PD_API(int) PD_RegisterEventNotifyCB( EventNotifyCB cb, void* pArgs )
   g_cb = cb; g_cbArgs = pArgs;
   return( PD_OK );
 }
-PD_API(int) PD_NewDesign( void )
-{
-  design_free( D ); D = NULL;
-  design();
-  ev( NE_DESIGN_NEW, 0, NULL, -1, -1, -1 );
-  ev_flush();
-  return( PD_OK );
-}
 PD_API(int) PD_LoadDesign( const char* sFile )
 {
   Design* d = NULL;
