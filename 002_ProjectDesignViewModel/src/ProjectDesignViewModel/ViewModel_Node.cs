@@ -171,6 +171,7 @@ namespace ProjectDesignViewModel
       if( _sName != sName ) {
         _sName = sName;
         OnPropertyChanged( "Name", true );
+        OnPropertyChanged( "ShortName", true );
       }
     }
 
