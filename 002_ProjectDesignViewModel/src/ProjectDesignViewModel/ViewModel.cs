@@ -439,8 +439,9 @@ namespace ProjectDesignViewModel
         OnPropertyChanged( "SelectedNode", true );
       }
     }
-    /// <summary>Brings a list of elements in step with the engine's by ID: gone ones removed, new ones made by fNew, flags updated.</summary>
-    internal static bool SyncList( ObservableCollection<ViewModel_NodeElement> lEl, PD_ElementInfo_Common[] lInfo, Func<PD_ElementInfo_Common, ViewModel_NodeElement> fNew )
+    /// <summary>Brings a list of elements in step with the engine's by ID: gone ones removed, new ones made by fNew, the others' flags updated and fUpdate run on them.</summary>
+    internal static bool SyncList( ObservableCollection<ViewModel_NodeElement> lEl, PD_ElementInfo_Common[] lInfo, Func<PD_ElementInfo_Common, ViewModel_NodeElement> fNew,
+                                   Action<ViewModel_NodeElement> fUpdate = null )
     {
       bool bChanged = false;
       for( int vIdx = lEl.Count - 1; vIdx >= 0; vIdx-- ) {
@@ -462,6 +463,7 @@ namespace ProjectDesignViewModel
           bChanged = true;
         } else {
           tFound.SettingsFlag = tInfo.SettingsFlag;
+          fUpdate?.Invoke( tFound );
         }
       }
       return( bChanged );

@@ -66,10 +66,7 @@ namespace ProjectDesignViewModel
         ViewModel_NodeElement_ParamGroup pg = new ViewModel_NodeElement_ParamGroup( _ViewModel, i, this );
         pg.Sync( guidItem );
         return( pg );
-      } );
-      foreach( ViewModel_NodeElement tEl in NodeElements ) {
-        ((ViewModel_NodeElement_ParamGroup)tEl).Sync( guidItem );
-      }
+      }, tEl => ((ViewModel_NodeElement_ParamGroup)tEl).Sync( guidItem ) );
     }
   }
 }
