@@ -12,7 +12,7 @@ namespace DesktopConfigCtrl
     /// <summary>
     /// Container of one desktop display group in View_Displays. It sits at the display's desktop
     /// position and is split into Split_Rows x Split_Cols parts, each with the image output
-    /// assigned to it. Part rectangles are relative to the display.
+    /// assigned to it. Part rectangles are relative to the display (as the view model splits it).
     /// </summary>
     public class View_Display : ListBoxItem
     {
@@ -74,12 +74,12 @@ namespace DesktopConfigCtrl
             {
                 int iRows = GetSplitCount(PG, ParamTyp.Split_Rows);
                 int iCols = GetSplitCount(PG, ParamTyp.Split_Cols);
-                double fW = rDisplay.Width / iCols;
-                double fH = rDisplay.Height / iRows;
+                Rect rLocal = new Rect(rDisplay.Size);
 
                 for (int r = 0; r < iRows; r++)
                     for (int c = 0; c < iCols; c++)
-                        lParts.Add(new View_DisplayPart(new Rect(c * fW, r * fH, fW, fH), this, PG.DesktopDisplay_GetAssignedInterface(r, c)));
+                        lParts.Add(new View_DisplayPart(ViewModel_NodeElement_ParamGroup.DesktopDisplay_GetPartRect(rLocal, iRows, iCols, r, c),
+                                                        this, PG.DesktopDisplay_GetAssignedInterface(r, c)));
 
                 _CntOffsX = rDisplay.X;
                 _CntOffsY = rDisplay.Y;

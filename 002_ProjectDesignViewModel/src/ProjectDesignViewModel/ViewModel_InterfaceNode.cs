@@ -68,7 +68,7 @@ namespace ProjectDesignViewModel
         Rect rc = Rect.Empty;
         if( (tDisp.ID == iDisp) && tDisp.DesktopDisplay_GetRect( ref rc ) &&
             tDisp.GetInt( ParamTyp.Split_Rows, out qR ) && tDisp.GetInt( ParamTyp.Split_Cols, out qC ) && (qR > 0) && (qC > 0) ) {
-          rcDesk = new Rect( rc.X + c * rc.Width / qC, rc.Y + r * rc.Height / qR, rc.Width / qC, rc.Height / qR );
+          rcDesk = ViewModel_NodeElement_ParamGroup.DesktopDisplay_GetPartRect( rc, qR, qC, r, c );
           pg = tDisp;
           return( true );
         }

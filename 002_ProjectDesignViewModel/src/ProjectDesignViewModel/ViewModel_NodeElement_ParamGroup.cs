@@ -58,6 +58,12 @@ namespace ProjectDesignViewModel
       }
       return( false );
     }
+    /// <summary>Split part (iRow, iCol) of rDisplay divided into qRows x qCols parts.</summary>
+    public static Rect DesktopDisplay_GetPartRect( Rect rDisplay, int qRows, int qCols, int iRow, int iCol )
+    {
+      return( new Rect( rDisplay.X + iCol * rDisplay.Width / qCols, rDisplay.Y + iRow * rDisplay.Height / qRows,
+                        rDisplay.Width / qCols, rDisplay.Height / qRows ) );
+    }
     /// <summary>Shows the identification pattern with both labels on that desktop rectangle of the computer.</summary>
     public bool DesktopDisplay_Ident( Rect r, string sShortName, string sSrcName, uint durationMS )
     {
