@@ -471,10 +471,11 @@ static Item* item_new( Design* d, int t, const PD_GUID* g, const PD_GUID* par, i
     Param* pn = param_typ( it, AT_COMMON, (t == IT_COMPUTER) ? GT_ITEM_DESCRIPTION_COMPUTER : GT_ITEM_DESCRIPTION, PT_NAME );
     if( pn ) { sprintf( pn->v, "%s %d", c->label, item_count( d, t ) + 1 ); }
   }
-  if( param_typ( it, AT_VIEW, GT_ITEM_VIEW, PT_PX_POS_X ) ) {  /* a node: the next slot of a grid by the number of nodes */
+  Param* px = param_typ( it, AT_VIEW, GT_ITEM_VIEW, PT_PX_POS_X );
+  if( px ) {  /* a node: the next slot of a grid by the number of nodes */
     int n = 0;
     for( int i = 0; i < d->q; ++i ) { n += !is_if( d->it[i]->t ) && !is_tr( d->it[i]->t ); }
-    sprintf( param_typ( it, AT_VIEW, GT_ITEM_VIEW, PT_PX_POS_X )->v, "%d", (n % 4) * 300 );
+    sprintf( px->v, "%d", (n % 4) * 300 );
     sprintf( param_typ( it, AT_VIEW, GT_ITEM_VIEW, PT_PX_POS_Y )->v, "%d", (n / 4) * 250 );
   }
   item_add( d, it );
