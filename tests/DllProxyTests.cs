@@ -110,6 +110,10 @@ namespace ProjectDesigner.Tests
       areaID = lArea.First( a => a.SemanticTyp == (int)ItemAreaTyp.View ).ID;
       PD_ParamValueStr tPosX = Params( gProjector, areaID ).First( p => p.SemanticTyp == (int)ParamTyp.Px_Pos_X );
       Assert.Equal( CommonState.Result, P.SetParamValue( gProjector, tPosX.ID, "640", out iErr ) );
+      P.GetItemAreaList( gComputer, out l, out iErr );
+      areaID = Take( l, x => x.AsElementInfoCommonList ).First( a => a.SemanticTyp == (int)ItemAreaTyp.Common ).ID;
+      PD_ParamValueStr tName = Params( gComputer, areaID ).First( p => p.SemanticTyp == (int)ParamTyp.Name );
+      Assert.Equal( CommonState.Result, P.SetParamValue( gComputer, tName.ID, "  Render PC", out iErr ) );
       Guid gOut = Interfaces( gComputer, ItemAreaTyp.Signal_Image_Output )[0];
       List<string> lBefore;
 
@@ -133,6 +137,7 @@ namespace ProjectDesigner.Tests
       Assert.Equal( lBefore, Snapshot() );
       Assert.Contains( lBefore, s => s.Contains( "Px_Width" ) && s.Contains( "'2560'" ) );
       Assert.Contains( lBefore, s => s.Contains( "Px_Pos_X" ) && s.Contains( "'640'" ) );
+      Assert.Contains( lBefore, s => s.Contains( "Name" ) && s.Contains( "'  Render PC'" ) );
       Assert.Contains( lBefore, s => s.Contains( "Split_Cols" ) && s.Contains( "'2'" ) );
       Assert.Contains( lBefore, s => s.Contains( "Index" ) && s.Contains( "'display 0'" ) );
       Assert.Contains( lBefore, s => s.StartsWith( $"transfer {gTr} Transfer_Light_Signal Light" ) );

@@ -668,14 +668,16 @@ static int design_save( Design* d, const char* sFile )
   }
   return( (fclose( f ) == 0) ? PD_OK : PD_E_FILE );
 }
+/* a saved value starts right after its one separating blank: its own leading blanks stay */
+static char* value_at( char* s ) { return( (*s == ' ') ? s + 1 : s ); }
 static int load_line( Design* d, char* s )
 {
   char w[16], g1[40], g2[40], g3[40];
   int n = 0, t, ta, tg, tp;
   PD_GUID g, gp, gi;
   Item* it;
-  if( sscanf( s, "%15s %n", w, &n ) != 1 ) { return( PD_OK ); }
-  s += n;
+  if( sscanf( s, "%15s%n", w, &n ) != 1 ) { return( PD_OK ); }
+  s = value_at( s + n );
   if( !strcmp( w, "target" ) ) {
     unesc( s );
     if( strlen( s ) >= sizeof( d->target ) ) { return( PD_E_FORMAT ); }
@@ -701,12 +703,12 @@ static int load_line( Design* d, char* s )
         !guid_parse( g3, &gi ) || item_find( d, &g ) || link_create( d, &g, &gp, &gi, &it ) ) { return( PD_E_FORMAT ); }
     return( PD_OK );
   }
-  if( (sscanf( s, "%39s %n", g1, &n ) != 1) || !guid_parse( g1, &g ) || ((it = item_find( d, &g )) == NULL) ) { return( PD_E_FORMAT ); }
-  s += n;
+  if( (sscanf( s, "%39s%n", g1, &n ) != 1) || !guid_parse( g1, &g ) || ((it = item_find( d, &g )) == NULL) ) { return( PD_E_FORMAT ); }
+  s = value_at( s + n );
   if( !strcmp( w, "param" ) ) {
     Param* p;
-    if( sscanf( s, "%d %d %d %d %n", &ta, &tg, &tp, &t, &n ) != 4 ) { return( PD_E_FORMAT ); }
-    s += n;
+    if( sscanf( s, "%d %d %d %d%n", &ta, &tg, &tp, &t, &n ) != 4 ) { return( PD_E_FORMAT ); }
+    s = value_at( s + n );
     unesc( s );
     if( ((p = param_typ( it, ta, tg, tp )) == NULL) || value_check( p->vt, s ) ) { return( PD_E_FORMAT ); }
     strcpy( p->v, s );
@@ -728,10 +730,10 @@ static int load_line( Design* d, char* s )
     PD_3DModelPoint pt;
     unsigned long long id;
     memset( &pt, 0, sizeof( pt ) );
-    if( sscanf( s, "%llu %d %f %f %f %d %f %f %f %d %n", &id, &pt.iPt, &pt.X, &pt.Y, &pt.Z, &pt.bTCSet, &pt.U, &pt.V, &pt.W,
+    if( sscanf( s, "%llu %d %f %f %f %d %f %f %f %d%n", &id, &pt.iPt, &pt.X, &pt.Y, &pt.Z, &pt.bTCSet, &pt.U, &pt.V, &pt.W,
                 &pt.bUse, &n ) != 10 ) { return( PD_E_FORMAT ); }
     pt.ID = id;
-    s += n;
+    s = value_at( s + n );
     unesc( s );
     strncpy( pt.Desc, s, sizeof( pt.Desc ) - 1 );
     it->pts = (PD_3DModelPoint*)realloc( it->pts, (size_t)(it->qPts + 1) * sizeof( PD_3DModelPoint ) );
@@ -898,7 +900,7 @@ PD_API(int) PD_CreateItem( int32_t t, PD_GUID* pg )
   int iErr = PD_CanCreateItem( t );
   if( pg == NULL ) { return( PD_E_ARG ); }
   if( iErr != PD_OK ) { return( iErr ); }
-  it = item_new( D, t, NULL, NULL, 0, 1 );
+  it = item_new( design(), t, NULL, NULL, 0, 1 );
   *pg = it->g;
   ev( NE_ITEM_CREATED, NF_GUID | NF_TYP, &it->g, -1, -1, t );
   ev_flush();
