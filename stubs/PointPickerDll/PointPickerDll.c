@@ -1,7 +1,8 @@
 /* Stand-in for the native point-picker renderer (3D model window with point picking), written from
    its callers (CallaRa.ViewModel, PPProxy.DllProxy). It renders nothing: on Windows the GL window is a
-   plain child window, elsewhere a token. It keeps the model's sub-mesh table and vertices, the point
-   list, the draw description, view pose and parent window rectangle. Interface: PointPickerDll.h. */
+   plain child window in which a left click picks points, elsewhere a token. It keeps the model's
+   sub-mesh table and vertices, the point list, the draw description, view pose and parent window
+   rectangle. Interface: PointPickerDll.h. */
 #ifdef _WIN32
 #define WIN32_LEAN_AND_MEAN
 #include <windows.h>
@@ -14,7 +15,7 @@
 
 #define PP_PATH 1024
 
-static uint32_t               _ModelID = 0xffffffff, _NextModelID = 1;
+static uint32_t               _ModelID, _NextModelID = 1;   /* 0: no model, an ID never handed out */
 static PD_3DModelSubMeshInfo* _aSubMesh;
 static uint32_t               _qSubMesh;
 static float*                 _aVtx;        /* x, y, z per vertex */
@@ -22,7 +23,7 @@ static uint64_t               _qVtx;
 static PointSelDesc*          _aPt;
 static uint64_t               _qPt, _NextPtID = 1;
 static SceneGraph_DrawDesc    _Draw = { 1, 0, 1, 0, 8.0f, 1, 0, 0 };
-static int                    _bTwisted, _bRect, _WndState;
+static int                    _bTwisted, _bRect, _WndState, _bPointSel;
 static double                 _vRect[4];
 static ppchar                 _sTex[PP_PATH], _sDefPath[PP_PATH];
 static void*                  _hWndGL;
@@ -183,7 +184,7 @@ static void FreeModel( void )
   free( _aSubMesh ); _aSubMesh = NULL; _qSubMesh = 0;
   free( _aVtx ); _aVtx = NULL; _qVtx = 0;
   _qPt = 0;
-  _ModelID = 0xffffffff;
+  _ModelID = 0;
 }
 
 /* Wavefront OBJ: one sub-mesh per o/g group with its v lines and its faces (as triangles) */
@@ -278,10 +279,58 @@ static int MakeModel( const PD_3DModelParam* p, const ppchar* sDefPath, uint32_t
 }
 
 #ifdef _WIN32
+/* the model seen from the front (x to the right, y up, z left out), scaled to fit the client area */
+typedef struct { float cx, cy, mx, my, scale; } FrontView;
+
+static float FrontDist( const FrontView* v, float X, float Y, int x, int y )
+{
+  return hypotf( v->cx + (X - v->mx) * v->scale - x, v->cy - (Y - v->my) * v->scale - y );
+}
+
+/* a click at (x, y) picks the listed point within a few pixels, else the nearest vertex becomes a new point */
+static void PickPoint( int x, int y, int cx, int cy )
+{
+  float vMin[2] = { 1e30f, 1e30f }, vMax[2] = { -1e30f, -1e30f }, d, dMin = 1e30f;
+  FrontView v;
+  uint64_t i, iMin = 0;
+  PointSelDesc* p;
+  for( i = 0; i < _qVtx * 3; i++ )
+    if( i % 3 < 2 ) {
+      vMin[i % 3] = fminf( vMin[i % 3], _aVtx[i] );
+      vMax[i % 3] = fmaxf( vMax[i % 3], _aVtx[i] );
+    }
+  v.cx = cx / 2.0f;
+  v.cy = cy / 2.0f;
+  v.mx = (vMin[0] + vMax[0]) / 2;
+  v.my = (vMin[1] + vMax[1]) / 2;
+  v.scale = fminf( vMax[0] > vMin[0] ? cx / (vMax[0] - vMin[0]) : 1e30f, vMax[1] > vMin[1] ? cy / (vMax[1] - vMin[1]) : 1e30f );
+  if( v.scale >= 1e30f ) v.scale = 1;
+  for( i = 0; i < _qPt; i++ )
+    if( (d = FrontDist( &v, _aPt[i].CoordX, _aPt[i].CoordY, x, y )) < dMin ) { dMin = d; iMin = i; }
+  if( dMin <= 5 ) { Notify( PP_NM_POINT_CHANGED, _aPt[iMin].ID ); return; }
+  for( i = 0, dMin = 1e30f; i < _qVtx; i++ )
+    if( (d = FrontDist( &v, _aVtx[i * 3], _aVtx[i * 3 + 1], x, y )) < dMin ) { dMin = d; iMin = i; }
+  _aPt = (PointSelDesc*)realloc( _aPt, (size_t)(_qPt + 1) * sizeof(PointSelDesc) );
+  p = _aPt + _qPt++;
+  memset( p, 0, sizeof(*p) );
+  p->ID = _NextPtID++;
+  p->iPt = (int32_t)iMin;
+  p->CoordX = _aVtx[iMin * 3];
+  p->CoordY = _aVtx[iMin * 3 + 1];
+  p->CoordZ = _aVtx[iMin * 3 + 2];
+  p->bUse = 1;
+  Notify( PP_NM_POINT_ADD, p->ID );
+}
+
 static LRESULT CALLBACK GLWndProc( HWND hWnd, UINT msg, WPARAM wParam, LPARAM lParam )
 {
   if( msg == WM_SETFOCUS ) Notify( PP_NM_CLEAR_FOCUS, 0 );
-  else if( msg == WM_LBUTTONDOWN ) SetFocus( hWnd );
+  else if( msg == WM_LBUTTONDOWN ) {
+    RECT rc;
+    SetFocus( hWnd );
+    GetClientRect( hWnd, &rc );
+    if( _bPointSel && _qVtx ) PickPoint( (short)LOWORD( lParam ), (short)HIWORD( lParam ), rc.right, rc.bottom );
+  }
   return DefWindowProcA( hWnd, msg, wParam, lParam );
 }
 #endif
@@ -355,7 +404,7 @@ PP_API int SetParentWndRect( int wndState, double l, double t, double w, double 
 PP_API int GetDrawDesc( SceneGraph_DrawDesc* d ) { *d = _Draw; return 1; }
 PP_API int SetDrawDesc( const SceneGraph_DrawDesc* d ) { _Draw = *d; return 1; }
 PP_API int SetDefaultViewPose( int bTwisted ) { _bTwisted = bTwisted; return 1; }
-PP_API int Activate3DPointSel( void ) { return 1; }
+PP_API int Activate3DPointSel( void ) { _bPointSel = 1; return 1; }
 
 PP_API int GetViewConfigXml( SimpleDataList* l )
 {
@@ -540,6 +589,7 @@ PP_API int Set3DPointSelDescList( const SimpleDataList* l )
 
 PP_API int Get3DPointSelDescList( SimpleDataList* l )
 {
+  if( !_ModelID ) return 0;
   memcpy( NewList( l, PP_EL_POINTSELDESC, _qPt, sizeof(PointSelDesc) ), _aPt, (size_t)_qPt * sizeof(PointSelDesc) );
   return 1;
 }

@@ -100,7 +100,8 @@ PP_API int SetDrawDesc(const SceneGraph_DrawDesc* d);
 PP_API int GetViewConfigXml(SimpleDataList* l);
 /* 1: read; 0: no known attribute in xml */
 PP_API int SetViewConfigXml(const ppchar* xml);
-/* 1 */
+/* 1: from now on a left click in the GL window picks (Windows): a listed point near it (PP_NM_POINT_CHANGED)
+   or the nearest model vertex as a new point (PP_NM_POINT_ADD) */
 PP_API int Activate3DPointSel(void);
 /* 1: model generated (point list cleared), *modelID set; 0: failed (e.g. no OBJ vertices).
    defaultPath (may be null) resolves a relative model file name. */
@@ -120,7 +121,7 @@ PP_API int Set3DModelSubMeshSelCSV(const char* csv, uint32_t modelID);
 PP_API int ClearDynDataList(SimpleDataList* l);
 /* 1: point list replaced (size 0 clears), PP_NM_NEW_LIST sent; 0: other element type */
 PP_API int Set3DPointSelDescList(const SimpleDataList* l);
-/* 1: l = PointSelDesc list (copy) */
+/* 1: l = PointSelDesc list (copy); 0: no model */
 PP_API int Get3DPointSelDescList(SimpleDataList* l);
 /* 1: point list replaced by count points, PP_NM_NEW_LIST sent */
 PP_API int Set3DPointSelDescArray(const PointSelDesc* pts, uint64_t count);
