@@ -23,6 +23,47 @@ namespace PointPickerVM
             }
         }
 
+        public string PtDesc
+        {
+            get
+            {
+                return _iPt.ToString();
+            }
+        }
+
+        public string CoordDesc
+        {
+            get
+            {
+                return string.Format("{0} {1} {2}", _CoordX, _CoordY, _CoordZ);
+            }
+        }
+
+        public string Desc
+        {
+            get
+            {
+                return _Desc;
+            }
+            set
+            {
+                if (_Desc != value)
+                {
+                    PDProxy.PD_3DModelPoint tmp = new PDProxy.PD_3DModelPoint();
+
+                    this.Get(ref tmp);
+                    tmp._Desc = value;
+                    if (PPProxy.DllProxy.Set3DPointSelDesc(ref tmp, _ID) > 0)
+                    {
+                        _Desc = value;
+                    }
+
+                    // raised also when the picker refuses, so the edited control shows the stored value again
+                    OnPropertyChanged("Desc");
+                }
+            }
+        }
+
         public bool IsUsed
         {
             get
