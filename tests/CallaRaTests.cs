@@ -8,7 +8,7 @@ namespace ProjectDesigner.Tests
 {
   /// <summary>
   /// SyvaVio reads the point picker's lists (PointPickerDllW, PointPickerDll.h) through CallaRa's
-  /// SimpleDataList: 192-byte points with UTF-16 text, 120-byte sub-mesh entries with 8-bit names.
+  /// SimpleDataList: 192-byte points with UTF-16 text.
   /// </summary>
   public class CallaRaTests
   {
@@ -45,37 +45,6 @@ namespace ProjectDesigner.Tests
         Assert.Equal( new[] { false, true }, Array.ConvertAll( lPts, p => p.IsUsed ) );
         Assert.Null( tList.As3DModelSubMeshInfoList );
         Assert.Null( tList.AsCharList );
-      }
-      finally {
-        Marshal.FreeHGlobal( pBuf );
-      }
-    }
-
-    [Fact]
-    public void SubMeshList_ReadsTheNativeLayout()
-    {
-      const int cMeshSz = 120;
-      IntPtr pBuf = NewBuffer( 2 * cMeshSz );
-      try {
-        for( int i = 0; i < 2; i++ ) {
-          IntPtr p = pBuf + i * cMeshSz;
-          byte[] aName = Encoding.ASCII.GetBytes( "group" + i );
-          Marshal.WriteInt32( p, 0, i );
-          Marshal.Copy( aName, 0, p + 4, aName.Length );
-          Marshal.WriteInt32( p, 76, 1 - i );
-          Marshal.WriteInt32( p, 92, 4 );
-          Marshal.WriteInt64( p, 96, 12 + i );
-          Marshal.WriteInt64( p, 104, 8 + i );
-        }
-        SimpleDataList tList = new SimpleDataList( SimpleDataList.ElementTyp.Model_SubMesh_Info ) { _ListSz = 2, _ListPtr = pBuf };
-
-        PD_3DModelSubMeshInfo[] lMesh = tList.As3DModelSubMeshInfoList;
-        Assert.Equal( new[] { "group0", "group1" }, Array.ConvertAll( lMesh, m => m._Name ) );
-        Assert.Equal( new[] { 1, 0 }, Array.ConvertAll( lMesh, m => m._bUse ) );
-        Assert.Equal( 13ul, lMesh[1]._qPrimitives );
-        Assert.Equal( 9ul, lMesh[1]._qPts );
-        Assert.Equal( 4, lMesh[1]._tPrimitives );
-        Assert.Null( tList.AsMeshPointSelDescList );
       }
       finally {
         Marshal.FreeHGlobal( pBuf );

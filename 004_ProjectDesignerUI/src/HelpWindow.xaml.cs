@@ -17,7 +17,8 @@ namespace ProjectDesignerUI
 
     protected void OnPreviewKeyDown(object sender, KeyEventArgs e)
     {
-      if( e.Key == Key.Escape ) {
+      if (e.Key == Key.Escape)
+      {
         Close();
       }
     }

@@ -1,13 +1,13 @@
 namespace ProjectDesignView
 {
-  /// <summary>
-  /// Modal window with the desktop layout of the computer node given as DataContext; Close/Esc ends it.
-  /// </summary>
-  public partial class DesktopConfigWindow : PDSkin.CustomWindow
-  {
-    public DesktopConfigWindow()
+    /// <summary>
+    /// Modal window with the desktop layout of the computer node given as DataContext; Close/Esc ends it.
+    /// </summary>
+    public partial class DesktopConfigWindow : PDSkin.CustomWindow
     {
-      InitializeComponent();
+        public DesktopConfigWindow()
+        {
+            InitializeComponent();
+        }
     }
-  }
 }

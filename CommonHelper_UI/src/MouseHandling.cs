@@ -39,14 +39,14 @@ namespace CommonHelper_UI
     public static MousePropertyFlag GetMousePropertyFlag(MouseButton b)
     {
       MousePropertyFlag eFlags = MousePropertyFlag.None;
-      if( b == MouseButton.Left ) { eFlags |= MousePropertyFlag.LeftButton; }
-      else if( b == MouseButton.Middle ) { eFlags |= MousePropertyFlag.MiddleButton; }
-      else if( b == MouseButton.Right ) { eFlags |= MousePropertyFlag.RightButton; }
+      if (b == MouseButton.Left) { eFlags |= MousePropertyFlag.LeftButton; }
+      else if (b == MouseButton.Middle) { eFlags |= MousePropertyFlag.MiddleButton; }
+      else if (b == MouseButton.Right) { eFlags |= MousePropertyFlag.RightButton; }
 
       ModifierKeys eMod = Keyboard.Modifiers;
-      if( (eMod & ModifierKeys.Shift) != 0 ) { eFlags |= MousePropertyFlag.Shift; }
-      if( (eMod & ModifierKeys.Control) != 0 ) { eFlags |= MousePropertyFlag.Control; }
-      if( (eMod & ModifierKeys.Alt) != 0 ) { eFlags |= MousePropertyFlag.Alt; }
+      if ((eMod & ModifierKeys.Shift) != 0) { eFlags |= MousePropertyFlag.Shift; }
+      if ((eMod & ModifierKeys.Control) != 0) { eFlags |= MousePropertyFlag.Control; }
+      if ((eMod & ModifierKeys.Alt) != 0) { eFlags |= MousePropertyFlag.Alt; }
       return eFlags;
     }
 

@@ -8,13 +8,14 @@ namespace CommonHelper_UI
     /// <summary>First visual descendant of type T (depth first), or null.</summary>
     public static T FindVisualChild<T>(DependencyObject obj) where T : DependencyObject
     {
-      if( obj == null ) { return null; }
+      if (obj == null) { return null; }
       int iCnt = VisualTreeHelper.GetChildrenCount(obj);
-      for( int i = 0; i < iCnt; i++ ) {
+      for (int i = 0; i < iCnt; i++)
+      {
         DependencyObject tEl = VisualTreeHelper.GetChild(obj, i);
-        if( tEl is T tRes ) { return tRes; }
+        if (tEl is T tRes) { return tRes; }
         tRes = FindVisualChild<T>(tEl);
-        if( tRes != null ) { return tRes; }
+        if (tRes != null) { return tRes; }
       }
       return null;
     }
@@ -22,13 +23,14 @@ namespace CommonHelper_UI
     /// <summary>First visual descendant (depth first) whose Name is sName, or null.</summary>
     public static FrameworkElement FindVisualChild(DependencyObject obj, string sName)
     {
-      if( obj == null ) { return null; }
+      if (obj == null) { return null; }
       int iCnt = VisualTreeHelper.GetChildrenCount(obj);
-      for( int i = 0; i < iCnt; i++ ) {
+      for (int i = 0; i < iCnt; i++)
+      {
         DependencyObject tEl = VisualTreeHelper.GetChild(obj, i);
-        if( tEl is FrameworkElement fe && fe.Name == sName ) { return fe; }
+        if (tEl is FrameworkElement fe && fe.Name == sName) { return fe; }
         FrameworkElement tRes = FindVisualChild(tEl, sName);
-        if( tRes != null ) { return tRes; }
+        if (tRes != null) { return tRes; }
       }
       return null;
     }
@@ -37,8 +39,9 @@ namespace CommonHelper_UI
     public static T FindVisualParent<T>(DependencyObject obj, bool bSkipSelf) where T : DependencyObject
     {
       DependencyObject tEl = bSkipSelf ? GetParent(obj) : obj;
-      while( tEl != null ) {
-        if( tEl is T tRes ) { return tRes; }
+      while (tEl != null)
+      {
+        if (tEl is T tRes) { return tRes; }
         tEl = GetParent(tEl);
       }
       return null;
@@ -46,7 +49,7 @@ namespace CommonHelper_UI
 
     private static DependencyObject GetParent(DependencyObject obj)
     {
-      if( obj is Visual || obj is System.Windows.Media.Media3D.Visual3D ) { return VisualTreeHelper.GetParent(obj); }
+      if (obj is Visual || obj is System.Windows.Media.Media3D.Visual3D) { return VisualTreeHelper.GetParent(obj); }
       return (obj as FrameworkContentElement)?.Parent;
     }
   }

@@ -10,7 +10,7 @@ namespace CommonViewModel
   /// </summary>
   public class CommonCountdownTimer : INotifyPropertyChanged
   {
-    public CommonCountdownTimer( int durationMs, int intervalMs )
+    public CommonCountdownTimer(int durationMs, int intervalMs)
     {
       _DurationMS = durationMs;
       _IntervalMS = intervalMs;
@@ -20,45 +20,50 @@ namespace CommonViewModel
 
     public int DurationMS
     {
-      get { return( _DurationMS ); }
+      get { return _DurationMS; }
     }
     public bool IsActive
     {
-      get { return( _bActive ); }
+      get { return _bActive; }
     }
     public void Start()
     {
-      lock( _Lock ) {
+      lock (_Lock)
+      {
         _Timer?.Dispose();
-        _dtEnd = DateTime.UtcNow.AddMilliseconds( _DurationMS );
-        _Timer = new Timer( OnTick, null, _IntervalMS, _IntervalMS );
+        _dtEnd = DateTime.UtcNow.AddMilliseconds(_DurationMS);
+        _Timer = new Timer(OnTick, null, _IntervalMS, _IntervalMS);
       }
-      SetActive( true );
+      SetActive(true);
     }
     public void Stop()
     {
-      lock( _Lock ) {
+      lock (_Lock)
+      {
         _Timer?.Dispose();
         _Timer = null;
       }
-      SetActive( false );
+      SetActive(false);
     }
 
-    private void OnTick( object state )
+    private void OnTick(object state)
     {
       bool bUp;
-      lock( _Lock ) {
+      lock (_Lock)
+      {
         bUp = (_Timer != null) && (DateTime.UtcNow >= _dtEnd);
       }
-      if( bUp ) {
+      if (bUp)
+      {
         Stop();
       }
     }
-    private void SetActive( bool bActive )
+    private void SetActive(bool bActive)
     {
-      if( _bActive != bActive ) {
+      if (_bActive != bActive)
+      {
         _bActive = bActive;
-        PropertyChanged?.Invoke( this, new PropertyChangedEventArgs( "IsActive" ) );
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsActive"));
       }
     }
 

@@ -6,15 +6,15 @@ namespace CommonViewModel
   public class Converter_ExistenceToBool : IValueConverter
   {
     static private Converter_ExistenceToBool _Instance = new Converter_ExistenceToBool();
-    static public Converter_ExistenceToBool Instance { get { return( _Instance ); } }
+    static public Converter_ExistenceToBool Instance { get { return _Instance; } }
 
-    public object Convert( object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture )
+    public object Convert(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      return( value != null );
+      return value != null;
     }
-    public object ConvertBack( object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture )
+    public object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      return( Binding.DoNothing );
+      return Binding.DoNothing;
     }
   }
 }

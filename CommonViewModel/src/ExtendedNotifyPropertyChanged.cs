@@ -9,7 +9,7 @@ namespace CommonViewModel
   /// </summary>
   public class ExtendedNotifyPropertyChanged : INotifyPropertyChanged
   {
-    protected ExtendedNotifyPropertyChanged( ExtendedNotifyPropertyChanged parent )
+    protected ExtendedNotifyPropertyChanged(ExtendedNotifyPropertyChanged parent)
     {
       _Parent = parent;
     }
@@ -19,25 +19,27 @@ namespace CommonViewModel
     /// <summary>The element this one belongs to (null for the root).</summary>
     public ExtendedNotifyPropertyChanged Parent
     {
-      get { return( _Parent ); }
+      get { return _Parent; }
     }
     /// <summary>The lock the tree's setters write under; the root's own object unless overridden.</summary>
     public virtual object LockObject
     {
-      get { return( (_Parent != null) ? _Parent.LockObject : _LockObject ); }
+      get { return (_Parent != null) ? _Parent.LockObject : _LockObject; }
     }
     /// <summary>The dispatcher notifications are raised on; the root's unless overridden.</summary>
     public virtual Dispatcher Dispatcher
     {
-      get { return( _Parent?.Dispatcher ); }
+      get { return _Parent?.Dispatcher; }
     }
     public virtual bool IsVisible
     {
-      get { return( _bVisible ); }
-      set {
-        if( _bVisible != value ) {
+      get { return _bVisible; }
+      set
+      {
+        if (_bVisible != value)
+        {
           _bVisible = value;
-          OnPropertyChanged( "IsVisible", true );
+          OnPropertyChanged("IsVisible", true);
           IsShown = _bVisible;
         }
       }
@@ -45,11 +47,13 @@ namespace CommonViewModel
     /// <summary>Whether the element is shown now.</summary>
     public bool IsShown
     {
-      get { return( _bShown ); }
-      set {
-        if( _bShown != value ) {
+      get { return _bShown; }
+      set
+      {
+        if (_bShown != value)
+        {
           _bShown = value;
-          OnPropertyChanged( "IsShown", true );
+          OnPropertyChanged("IsShown", true);
         }
       }
     }
@@ -60,13 +64,16 @@ namespace CommonViewModel
     }
 
     /// <summary>Raises PropertyChanged; with bOnDispatcher from another thread it is posted to the tree's dispatcher.</summary>
-    protected void OnPropertyChanged( string sName, bool bOnDispatcher )
+    protected void OnPropertyChanged(string sName, bool bOnDispatcher)
     {
       Dispatcher tDisp = bOnDispatcher ? Dispatcher : null;
-      if( (tDisp != null) && !tDisp.CheckAccess() ) {
-        tDisp.BeginInvoke( new System.Action( () => PropertyChanged?.Invoke( this, new PropertyChangedEventArgs( sName ) ) ) );
-      } else {
-        PropertyChanged?.Invoke( this, new PropertyChangedEventArgs( sName ) );
+      if ((tDisp != null) && !tDisp.CheckAccess())
+      {
+        tDisp.BeginInvoke(new System.Action(() => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(sName))));
+      }
+      else
+      {
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(sName));
       }
     }
 
