@@ -156,6 +156,18 @@ static PointSelDesc* FindPoint( uint64_t id )
   return NULL;
 }
 
+/* *p becomes a point in use on model vertex iVtx, with the next ID and no description */
+static void VertexPoint( PointSelDesc* p, uint64_t iVtx )
+{
+  memset( p, 0, sizeof(*p) );
+  p->ID = _NextPtID++;
+  p->iPt = (int32_t)iVtx;
+  p->CoordX = _aVtx[iVtx * 3];
+  p->CoordY = _aVtx[iVtx * 3 + 1];
+  p->CoordZ = _aVtx[iVtx * 3 + 2];
+  p->bUse = 1;
+}
+
 static PD_3DModelSubMeshInfo* AddSubMesh( const char* sName )
 {
   PD_3DModelSubMeshInfo* m;
@@ -293,12 +305,10 @@ static void PickPoint( int x, int y, int cx, int cy )
   float vMin[2] = { 1e30f, 1e30f }, vMax[2] = { -1e30f, -1e30f }, d, dMin = 1e30f;
   FrontView v;
   uint64_t i, iMin = 0;
-  PointSelDesc* p;
-  for( i = 0; i < _qVtx * 3; i++ )
-    if( i % 3 < 2 ) {
-      vMin[i % 3] = fminf( vMin[i % 3], _aVtx[i] );
-      vMax[i % 3] = fmaxf( vMax[i % 3], _aVtx[i] );
-    }
+  for( i = 0; i < _qVtx; i++ ) {
+    vMin[0] = fminf( vMin[0], _aVtx[i * 3] ); vMax[0] = fmaxf( vMax[0], _aVtx[i * 3] );
+    vMin[1] = fminf( vMin[1], _aVtx[i * 3 + 1] ); vMax[1] = fmaxf( vMax[1], _aVtx[i * 3 + 1] );
+  }
   v.cx = cx / 2.0f;
   v.cy = cy / 2.0f;
   v.mx = (vMin[0] + vMax[0]) / 2;
@@ -311,15 +321,8 @@ static void PickPoint( int x, int y, int cx, int cy )
   for( i = 0, dMin = 1e30f; i < _qVtx; i++ )
     if( (d = FrontDist( &v, _aVtx[i * 3], _aVtx[i * 3 + 1], x, y )) < dMin ) { dMin = d; iMin = i; }
   _aPt = (PointSelDesc*)realloc( _aPt, (size_t)(_qPt + 1) * sizeof(PointSelDesc) );
-  p = _aPt + _qPt++;
-  memset( p, 0, sizeof(*p) );
-  p->ID = _NextPtID++;
-  p->iPt = (int32_t)iMin;
-  p->CoordX = _aVtx[iMin * 3];
-  p->CoordY = _aVtx[iMin * 3 + 1];
-  p->CoordZ = _aVtx[iMin * 3 + 2];
-  p->bUse = 1;
-  Notify( PP_NM_POINT_ADD, p->ID );
+  VertexPoint( _aPt + _qPt++, iMin );
+  Notify( PP_NM_POINT_ADD, _aPt[_qPt - 1].ID );
 }
 
 static LRESULT CALLBACK GLWndProc( HWND hWnd, UINT msg, WPARAM wParam, LPARAM lParam )
@@ -562,18 +565,11 @@ PP_API int Generate3DModelMarkerPoints( int level )
   step = (_qVtx + qMax - 1) / qMax;
   _qPt = (_qVtx + step - 1) / step;
   _aPt = (PointSelDesc*)realloc( _aPt, (size_t)(_qPt + 1) * sizeof(PointSelDesc) );
-  memset( _aPt, 0, (size_t)_qPt * sizeof(PointSelDesc) );
   for( i = 0; i < _qPt; i++ ) {
-    PointSelDesc* p = _aPt + i;
     char s[32];
-    p->ID = _NextPtID++;
-    p->iPt = (int32_t)(i * step);
-    p->CoordX = _aVtx[i * step * 3];
-    p->CoordY = _aVtx[i * step * 3 + 1];
-    p->CoordZ = _aVtx[i * step * 3 + 2];
-    p->bUse = 1;
+    VertexPoint( _aPt + i, i * step );
     snprintf( s, sizeof(s), "Marker %d", (int)(i + 1) );
-    FromUtf8( s, p->Desc, 72 );
+    FromUtf8( s, _aPt[i].Desc, 72 );
   }
   Notify( PP_NM_NEW_LIST, 0 );
   return (int)_qPt;
