@@ -566,10 +566,10 @@ namespace NodeInspectorCtrl
                     if (!ParamGroupList.TryGetValue(tPG, out t)) { return; }
 
                     // Reset carries no OldItems, so the table cannot be patched item by item. It
-                    // is emptied and the group is unhooked.
+                    // is emptied; the group stays hooked, so settings added later still arrive.
                     if (args.Action == NotifyCollectionChangedAction.Reset)
                     {
-                        ClearParamList(t);
+                        ((Dictionary<PDProxy.ParamTyp, ProjectDesignViewModel.ViewModel_NodeElement_Param>)GetValue(t.Object3)).Clear();
                     }
                     else
                     {

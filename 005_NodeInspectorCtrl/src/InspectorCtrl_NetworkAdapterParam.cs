@@ -74,7 +74,7 @@ namespace NodeInspectorCtrl
                     if (bAdd)
                     {
                         ViewModel_NodeElement_Param p_ip;
-                        foreach (ViewModel_Node vn_node in (pg.Parent as ViewModel_NodeElement_Area)?.SubNodes)
+                        foreach (ViewModel_Node vn_node in (pg.Parent as ViewModel_NodeElement_Area)?.SubNodes ?? new ObservableCollection<ViewModel_Node>())
                         {
                             p_ip = vn_node.GetParam_ByTyp((int)ViewModel_NodeElement_Area.SEMANTICTYP.SEM_AREA_NETWORK,
                                                             (int)ViewModel_NodeElement.SEMANTICTYP.SEM_PARAM_GROUP_NETWORK,

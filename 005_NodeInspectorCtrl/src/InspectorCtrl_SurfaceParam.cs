@@ -154,9 +154,9 @@ namespace NodeInspectorCtrl
                     // to this parameter so later edits of Value keep the special panel in step.
                     this.Param_SurfaceTyp = p;
                     Control c;
-                    // Value must hold an integer in CommonHlp.cDefaultNumberFormat. A type with no
-                    // entry in _lSurfaceCtrls gives null, so no special panel shows.
-                    this.SpecialParamCtrl = this._lSurfaceCtrls.TryGetValue(int.Parse(p.Value, CommonHlp.cDefaultNumberFormat), out c) ? c : null;
+                    // Value must hold an integer in CommonHlp.cDefaultNumberFormat. A null or empty
+                    // Value, or a type with no entry in _lSurfaceCtrls, gives null, so no special panel shows.
+                    this.SpecialParamCtrl = !string.IsNullOrEmpty(p.Value) && this._lSurfaceCtrls.TryGetValue(int.Parse(p.Value, CommonHlp.cDefaultNumberFormat), out c) ? c : null;
                 }
                 else
                 {

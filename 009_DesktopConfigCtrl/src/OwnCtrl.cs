@@ -18,7 +18,7 @@ namespace DesktopConfigCtrl
     public class OwnCtrl : ContentControl
     {
         private FrameworkElement _Cnt;
-        TranslateTransform _TranslateTransform;
+        TranslateTransform _TranslateTransform = new TranslateTransform(0.0, 0.0);
 
         public static readonly DependencyProperty DesktopWidthProperty;
         public static readonly DependencyProperty DesktopHeightProperty;
