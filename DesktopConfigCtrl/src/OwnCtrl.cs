@@ -7,7 +7,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using CommonHelper_UI;
 using ProjectDesignViewModel;
-using CommonViewModel;
 
 namespace DesktopConfigCtrl
 {
@@ -140,7 +139,7 @@ namespace DesktopConfigCtrl
 
             int i = 0;
             Rect r = new Rect();
-            Thickness offs = new Thickness();
+            Thickness edges = new Thickness();
 
             IList l = vmNode.DesktopDisplaysInfo;
             if(l == null) { return false; }
@@ -153,17 +152,17 @@ namespace DesktopConfigCtrl
                     // left, top, right and bottom edges.
                     if (i == 0)
                     {
-                        offs.Left = r.X;
-                        offs.Top = r.Y;
-                        offs.Right = r.X + r.Width;
-                        offs.Bottom = r.Y + r.Height;
+                        edges.Left = r.X;
+                        edges.Top = r.Y;
+                        edges.Right = r.X + r.Width;
+                        edges.Bottom = r.Y + r.Height;
                     }
                     else
                     {
-                        if (r.X < offs.Left) { offs.Left = r.X; }
-                        if (r.Right > offs.Right) { offs.Right = r.Right; }
-                        if (r.Y < offs.Top) { offs.Top = r.Y; }
-                        if (r.Bottom > offs.Bottom) { offs.Bottom = r.Bottom; }
+                        if (r.X < edges.Left) { edges.Left = r.X; }
+                        if (r.Right > edges.Right) { edges.Right = r.Right; }
+                        if (r.Y < edges.Top) { edges.Top = r.Y; }
+                        if (r.Bottom > edges.Bottom) { edges.Bottom = r.Bottom; }
                     }
 
                     i++;
@@ -175,10 +174,10 @@ namespace DesktopConfigCtrl
                 return false;
             }
 
-            rDesktop = new Rect(offs.Left,
-                offs.Top,
-                offs.Right - offs.Left,
-                offs.Bottom - offs.Top);
+            rDesktop = new Rect(edges.Left,
+                edges.Top,
+                edges.Right - edges.Left,
+                edges.Bottom - edges.Top);
 
             return true;
         }
@@ -201,18 +200,18 @@ namespace DesktopConfigCtrl
             }
 
             int i;
-            bool bNewState;
+            bool bPartActive;
             Rect rDisplayPart;
             double CntOffsX, CntOffsY;
-            string sDestDisplayHexPwr;
+            string sSrcName;
 
             View_Display _ViewDisplay;
             DependencyObject container;
             ViewModel_InterfaceNode _InterfaceNode;
             ViewModel_TransferNode _ConnectedTransferNode;
             ViewModel_NodeElement_ParamGroup _DestDisplayInfo;
-            bool? AppliedInactiveState = null;
-            bool bTestPatternAlreadyApplied = false;
+            bool? FirstPartActive = null;
+            bool bMixedStates = false;
 
             i = 0;
             // The loop stops at the first index with no generated container.
@@ -223,16 +222,16 @@ namespace DesktopConfigCtrl
                 {
                     foreach (View_DisplayPart _DisplayPart in _ViewDisplay.DisplayParts)
                     {
-                        // If all timers agree, AppliedInactiveState holds their common state and
+                        // If all timers agree, FirstPartActive holds their common state and
                         // every part is toggled. Any disagreement sets the flag, and
-                        // AppliedInactiveState keeps the first part's state.
-                        if (AppliedInactiveState == null)
+                        // FirstPartActive keeps the first part's state.
+                        if (FirstPartActive == null)
                         {
-                            AppliedInactiveState = _DisplayPart.IdentTimer.IsActive;
+                            FirstPartActive = _DisplayPart.IdentTimer.IsActive;
                         }
-                        else if (AppliedInactiveState != _DisplayPart.IdentTimer.IsActive)
+                        else if (FirstPartActive != _DisplayPart.IdentTimer.IsActive)
                         {
-                            bTestPatternAlreadyApplied = true;
+                            bMixedStates = true;
                             break;
                         }
                     }
@@ -261,20 +260,20 @@ namespace DesktopConfigCtrl
 
                             // With mixed states, only parts matching the first part's state are
                             // toggled, so afterwards all parts share one state.
-                            if (bTestPatternAlreadyApplied)
+                            if (bMixedStates)
                             {
-                                bNewState = _DisplayPart.IdentTimer.IsActive;
-                                if (bNewState != AppliedInactiveState)
+                                bPartActive = _DisplayPart.IdentTimer.IsActive;
+                                if (bPartActive != FirstPartActive)
                                 {
                                     continue;
                                 }
                             }
                             else
                             {
-                                bNewState = (bool)AppliedInactiveState;
+                                bPartActive = (bool)FirstPartActive;
                             }
 
-                            if (bNewState)
+                            if (bPartActive)
                             {
                                 // The timer stops only if hiding succeeded; otherwise the part
                                 // still counts as shown.
@@ -291,13 +290,13 @@ namespace DesktopConfigCtrl
                                 // The source name comes from the node two parents above the
                                 // connected output. It stays empty when nothing is connected or
                                 // the name is blank.
-                                if (_ConnectedTransferNode != null && ((ExtendedNotifyPropertyChanged)_ConnectedTransferNode.InterfaceOut)?.Parent?.Parent is ViewModel_Node vmSrcNode && !string.IsNullOrWhiteSpace(vmSrcNode.Name))
+                                if (_ConnectedTransferNode != null && _ConnectedTransferNode.InterfaceOut?.Parent?.Parent is ViewModel_Node vmSrcNode && !string.IsNullOrWhiteSpace(vmSrcNode.Name))
                                 {
-                                    sDestDisplayHexPwr = vmSrcNode.Name;
+                                    sSrcName = vmSrcNode.Name;
                                 }
                                 else
                                 {
-                                    sDestDisplayHexPwr = "";
+                                    sSrcName = "";
                                 }
 
                                 // The timer's duration is passed along, and the timer starts only
@@ -305,7 +304,7 @@ namespace DesktopConfigCtrl
                                 if (_DestDisplayInfo.DesktopDisplay_Ident(
                                 rDisplayPart,
                                 _InterfaceNode?.ShortName ?? "",
-                                sDestDisplayHexPwr,
+                                sSrcName,
                                 (uint)_DisplayPart.IdentTimer.DurationMS
                                 ))
                                 {
