@@ -128,7 +128,7 @@ namespace ProjectDesignView
         /// <summary>
         /// Lets the owning window destroy the native windows itself before WPF tears down the host.
         /// </summary>
-        public void     DestroyWindowExplict()
+        public void     DestroyWindowExplicit()
         {
             DestroyWindowCore(new HandleRef(this, _hWndHost));
         }

@@ -53,10 +53,10 @@ namespace ProjectDesignView
             List<SimpleComboBoxElement>     cullList    = new List<SimpleComboBoxElement>();
             // The values are the cull codes passed to the native renderer, not list indices; the
             // order of the entries is display order only.
-            cullList.Add(new SimpleComboBoxElement( 0, "Model depended" ));  // 0
-            cullList.Add(new SimpleComboBoxElement( 2, "clockwise" ));       // GL_CW = 2
-            cullList.Add(new SimpleComboBoxElement( 3, "counter clockwise" ));// GL_CCW = 3
-            cullList.Add(new SimpleComboBoxElement( 1, "no culling" ));      // GL_NONE = 1
+            cullList.Add(new SimpleComboBoxElement( (int)PPProxy.SceneGrapCullModeTyp.Model, "Model depended" ));
+            cullList.Add(new SimpleComboBoxElement( (int)PPProxy.SceneGrapCullModeTyp.CW, "clockwise" ));
+            cullList.Add(new SimpleComboBoxElement( (int)PPProxy.SceneGrapCullModeTyp.CCW, "counter clockwise" ));
+            cullList.Add(new SimpleComboBoxElement( (int)PPProxy.SceneGrapCullModeTyp.None, "no culling" ));
             SceneGraphCullModeList      = cullList;
             // b) Fill Marker-Points level
             List<SimpleComboBoxElement>     levelList   = new List<SimpleComboBoxElement>();
@@ -92,20 +92,20 @@ namespace ProjectDesignView
         {
             // Order matters: the stored view configuration is handed to the native dll before the
             // GL window and the model are created.
-            int         pos     = -1;
+            int         iErr    = -1;
             // All bits set means no model yet; ModelID is only assigned after
             // Generate3DModelMarkerPoints succeeds.
             uint        modelID = 0xffffffff;
             double      l, t, w, h;
             WindowState maxState;
             // Get old xml for 3D-model window
-            PDProxy.PD_SimpleDataList       oldXml  = new PDProxy.PD_SimpleDataList();
+            PDProxy.PD_SimpleDataList       dataList  = new PDProxy.PD_SimpleDataList();
             // If the project holds no configuration, nothing is passed to the native dll.
             if (PDProxy.DllProxy.Instance.Get3DModelViewConfigXml(
-                    out oldXml, out pos ) == CommonState.okay)
+                    out dataList, out iErr ) == CommonState.okay)
             {
                 // Set these values inside native dll for scenegraphview-window
-                PPProxy.DllProxy.SetViewConfigXml( new string(oldXml.AsCharList) );
+                PPProxy.DllProxy.SetViewConfigXml( new string(dataList.AsCharList) );
             }
             // Get position of parentwindow
             if (PPProxy.DllProxy.GetParentWndRect(
@@ -147,14 +147,14 @@ namespace ProjectDesignView
                 // Yes, it worked
                 _ViewModel.ModelID  = modelID;
                 // Set GUI-states which depend on the generated model ...
-                _ViewModel.CanGenerateMarker = PPProxy.DllProxy.CanGenerate3DModelMarkerPoints( out pos ) > 0 && pos > 0;
+                _ViewModel.CanGenerateMarker = PPProxy.DllProxy.CanGenerate3DModelMarkerPoints( out int nMarker ) > 0 && nMarker > 0;
                
                 // Does this model have any sub-meshs?
-                if ((PDProxy.DllProxy.Instance.Get3DModelSubMeshSelCSV( out oldXml, _GuidSurface, out pos ) == CommonState.okay) && 
-                    (oldXml._tEl == PDProxy.PD_SimpleDataList.ElementTyp.e_1CSVInteger))
+                if ((PDProxy.DllProxy.Instance.Get3DModelSubMeshSelCSV( out dataList, _GuidSurface, out iErr ) == CommonState.okay) && 
+                    (dataList._tEl == PDProxy.PD_SimpleDataList.ElementTyp.e_1CSVInteger))
                 {
                     // Yes, we have sub-mesh usage informations
-                    PPProxy.DllProxy.Set3DModelSubMeshSelCSV( oldXml._ListPtr, modelID );
+                    PPProxy.DllProxy.Set3DModelSubMeshSelCSV( dataList._ListPtr, modelID );
                 }
                 // Queried only after the stored sub-mesh selection has been applied, so the list
                 // reflects that selection.
@@ -173,9 +173,9 @@ namespace ProjectDesignView
                 // Frees the native buffer whether or not the sub-mesh query succeeded.
                 PPProxy.DllProxy.ClearDynDataList( out dynDataBufL );
                 // Has model any persistend 3D-point-markers ?
-                if (PDProxy.DllProxy.Instance.Get3DModelMarkerPoints( out oldXml, _GuidSurface, out pos ) == CommonState.okay)
+                if (PDProxy.DllProxy.Instance.Get3DModelMarkerPoints( out dataList, _GuidSurface, out iErr ) == CommonState.okay)
                 {
-                    PPProxy.DllProxy.Set3DPointSelDescArray( oldXml._ListPtr, oldXml._ListSz );
+                    PPProxy.DllProxy.Set3DPointSelDescArray( dataList._ListPtr, dataList._ListSz );
                 }
             }
             else
@@ -191,7 +191,7 @@ namespace ProjectDesignView
             }
             // Frees the project-side list that was reused for the configuration, the sub-mesh CSV
             // and the markers.
-            PDProxy.DllProxy.Instance.ClearSimpleDataList( out oldXml );
+            PDProxy.DllProxy.Instance.ClearSimpleDataList( out dataList );
             return;
         }
         /// <summary>
@@ -203,15 +203,15 @@ namespace ProjectDesignView
             // We need to destroy childwindow explicitly, otherwise access violation
             if (_GLWndHost != null)
             {
-                _GLWndHost.DestroyWindowExplict();
+                _GLWndHost.DestroyWindowExplicit();
                 _GLWndHost  = null;
             }
             return;
         }
         private void     OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            int     pos = -1;
-            PPProxy.SimpleDataList          oldXml = new PPProxy.SimpleDataList();
+            int     iErr = -1;
+            PPProxy.SimpleDataList          dataList = new PPProxy.SimpleDataList();
             // When maximized or minimized, RestoreBounds supplies the normal rectangle. The state
             // itself is stored separately and is re-applied on the next load.
             WindowState cur = this.WindowState;
@@ -225,24 +225,24 @@ namespace ProjectDesignView
                 PPProxy.DllProxy.SetParentWndRect( cur, this.Left, this.Top, this.ActualWidth, this.ActualHeight );
             }
             // a) Save viewconfiguration to xmlstring for later reinitialization
-            if (PPProxy.DllProxy.GetViewConfigXml( out oldXml ) > 0)
+            if (PPProxy.DllProxy.GetViewConfigXml( out dataList ) > 0)
             {
                 PDProxy.DllProxy.Instance.Set3DModelViewConfigXml(
-                    new string(oldXml.AsCharList), out pos );
+                    new string(dataList.AsCharList), out iErr );
             }
             // b) Export the current picked points in native module to project
-            if (PPProxy.DllProxy.Get3DPointSelDescList( out oldXml ) > 0)
+            if (PPProxy.DllProxy.Get3DPointSelDescList( out dataList ) > 0)
             {
                 PDProxy.DllProxy.Instance.Set3DModelMarkerArray(
-                    oldXml._ListPtr, oldXml._ListSz, _GuidSurface, out pos);
+                    dataList._ListPtr, dataList._ListSz, _GuidSurface, out iErr);
             }
             // Save the current sub-mesh usage list
-            if ((PPProxy.DllProxy.Get3DModelSubMeshSelCSV( out oldXml, _ViewModel.ModelID ) > 0) && (oldXml._tEl == PPProxy.SimpleDataList.ElementTyp.e_1CSVInteger))
+            if ((PPProxy.DllProxy.Get3DModelSubMeshSelCSV( out dataList, _ViewModel.ModelID ) > 0) && (dataList._tEl == PPProxy.SimpleDataList.ElementTyp.e_1CSVInteger))
             {
-                PDProxy.DllProxy.Instance.Set3DModelSubMeshSelCSV( oldXml._ListPtr, _GuidSurface, out pos );
+                PDProxy.DllProxy.Instance.Set3DModelSubMeshSelCSV( dataList._ListPtr, _GuidSurface, out iErr );
             }
             // Releases the native buffer filled by the last query.
-            PPProxy.DllProxy.ClearDynDataList( out oldXml );
+            PPProxy.DllProxy.ClearDynDataList( out dataList );
             // Destroy eventhook
             if (_GLWndHost != null)
             {

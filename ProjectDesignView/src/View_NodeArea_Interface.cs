@@ -53,7 +53,7 @@ namespace ProjectDesignView
                                                                     set { SetValue(ListVerticalAlignmentTypProperty, value); }
                                                                 }
         /// <summary>
-        /// Written only by SetNodesTransformationation. It stays null when no case there applies.
+        /// Written only by SetNodesTransformation. It stays null when no case there applies.
         /// </summary>
         public Transform                                        NodesTransformation
                                                                 {
@@ -90,7 +90,7 @@ namespace ProjectDesignView
                 switch (this.NodeAreaTyp)
                 {
                     case NodeAreaTyp.Image_Signal_In:
-                        originArea = (ViewModel_NodeElement_Area)viewModel_Node.Area_Image_Signal_In;
+                        originArea = viewModel_Node.Area_Image_Signal_In;
                         // Returning here also skips setting the template selector below. A node
                         // without this area therefore shows an empty list with default item
                         // templates.
@@ -103,7 +103,7 @@ namespace ProjectDesignView
 
                         // The offset depends on the orientation and alignment values at this
                         // moment, so those must already be set.
-                        this.SetNodesTransformationation();
+                        this.SetNodesTransformation();
 
                         // The path is relative to the node, not to originArea. If the node later
                         // replaces the area object, the list follows the new area's SubNodes.
@@ -112,7 +112,7 @@ namespace ProjectDesignView
 
                         break;
                     case NodeAreaTyp.Image_Signal_Out:
-                        originArea = (ViewModel_NodeElement_Area)viewModel_Node.Area_Image_Signal_Out;
+                        originArea = viewModel_Node.Area_Image_Signal_Out;
                         if (originArea == null)
                         {
                             return;
@@ -120,13 +120,13 @@ namespace ProjectDesignView
                         this._ID = originArea.ID;
                         this._tSemantic = originArea.SemanticTyp;
 
-                        this.SetNodesTransformationation();
+                        this.SetNodesTransformation();
 
                         Binding binding_Image_Out = new Binding("Area_Image_Signal_Out.SubNodes") { Mode = BindingMode.OneWay };
                         BindingOperations.SetBinding(this._View_InterfaceNodesListbox, ItemsControl.ItemsSourceProperty, binding_Image_Out);
                         break;
                     case NodeAreaTyp.Light_Signal_In:
-                        originArea = (ViewModel_NodeElement_Area)viewModel_Node.Area_Light_Signal_In;
+                        originArea = viewModel_Node.Area_Light_Signal_In;
                         if (originArea == null)
                         {
                             return;
@@ -134,14 +134,14 @@ namespace ProjectDesignView
                         this._ID = originArea.ID;
                         this._tSemantic = originArea.SemanticTyp;
 
-                        this.SetNodesTransformationation();
+                        this.SetNodesTransformation();
 
                         Binding binding_Light_In = new Binding("Area_Light_Signal_In.SubNodes") { Mode = BindingMode.OneWay };
                         BindingOperations.SetBinding(this._View_InterfaceNodesListbox, ItemsControl.ItemsSourceProperty, binding_Light_In);
 
                         break;
                     case NodeAreaTyp.Light_Signal_Out:
-                        originArea = (ViewModel_NodeElement_Area)viewModel_Node.Area_Light_Signal_Out;
+                        originArea = viewModel_Node.Area_Light_Signal_Out;
                         if (originArea == null)
                         {
                             return;
@@ -149,13 +149,13 @@ namespace ProjectDesignView
                         this._ID = originArea.ID;
                         this._tSemantic = originArea.SemanticTyp;
 
-                        this.SetNodesTransformationation();
+                        this.SetNodesTransformation();
 
                         Binding binding_Light_Out = new Binding("Area_Light_Signal_Out.SubNodes") { Mode = BindingMode.OneWay };
                         BindingOperations.SetBinding(this._View_InterfaceNodesListbox, ItemsControl.ItemsSourceProperty, binding_Light_Out);
                         break;
                     case NodeAreaTyp.Data_Signal_In:
-                        originArea = (ViewModel_NodeElement_Area)viewModel_Node.Area_Data_Signal_In;
+                        originArea = viewModel_Node.Area_Data_Signal_In;
                         if (originArea == null)
                         {
                             return;
@@ -163,14 +163,14 @@ namespace ProjectDesignView
                         this._ID = originArea.ID;
                         this._tSemantic = originArea.SemanticTyp;
 
-                        this.SetNodesTransformationation();
+                        this.SetNodesTransformation();
 
                         Binding binding_Data_In = new Binding("Area_Data_Signal_In.SubNodes") { Mode = BindingMode.OneWay };
                         BindingOperations.SetBinding(this._View_InterfaceNodesListbox, ItemsControl.ItemsSourceProperty, binding_Data_In);
 
                         break;
                     case NodeAreaTyp.Data_Signal_Out:
-                        originArea = (ViewModel_NodeElement_Area)viewModel_Node.Area_Data_Signal_Out;
+                        originArea = viewModel_Node.Area_Data_Signal_Out;
                         if (originArea == null)
                         {
                             return;
@@ -178,13 +178,13 @@ namespace ProjectDesignView
                         this._ID = originArea.ID;
                         this._tSemantic = originArea.SemanticTyp;
 
-                        this.SetNodesTransformationation();
+                        this.SetNodesTransformation();
 
                         Binding binding_Data_Out = new Binding("Area_Data_Signal_Out.SubNodes") { Mode = BindingMode.OneWay };
                         BindingOperations.SetBinding(this._View_InterfaceNodesListbox, ItemsControl.ItemsSourceProperty, binding_Data_Out);
                         break;
                     case NodeAreaTyp.NetworkAdapter:
-                        originArea = (ViewModel_NodeElement_Area)viewModel_Node.Area_NetworkAdapter;
+                        originArea = viewModel_Node.Area_NetworkAdapter;
                         if (originArea == null)
                         {
                             return;
@@ -192,7 +192,7 @@ namespace ProjectDesignView
                         this._ID = originArea.ID;
                         this._tSemantic = originArea.SemanticTyp;
 
-                        this.SetNodesTransformationation();
+                        this.SetNodesTransformation();
 
                         Binding binding_Network = new Binding("Area_NetworkAdapter.SubNodes") { Mode = BindingMode.OneWay };
                         BindingOperations.SetBinding(this._View_InterfaceNodesListbox, ItemsControl.ItemsSourceProperty, binding_Network);
@@ -201,7 +201,7 @@ namespace ProjectDesignView
                     // The canvas area only records ID and semantic type. It gets no offset and no
                     // item binding.
                     case NodeAreaTyp.Canvas:
-                        originArea = (ViewModel_NodeElement_Area)viewModel_Node.Area_Canvas;
+                        originArea = viewModel_Node.Area_Canvas;
                         if (originArea == null)
                         {
                             return;
@@ -235,7 +235,7 @@ namespace ProjectDesignView
         /// 12, and Vertical with Right moves it right by 12. Center or Stretch alignment leaves
         /// NodesTransformation unchanged.
         /// </summary>
-        protected void SetNodesTransformationation()
+        protected void SetNodesTransformation()
         {
             if (this.ListOrientationTyp == System.Windows.Controls.Orientation.Horizontal)
             {
@@ -278,7 +278,7 @@ namespace ProjectDesignView
                 DependencyProperty.Register("ListVerticalAlignmentTyp", typeof(VerticalAlignment), typeof(View_NodeArea_Interface), 
                 new FrameworkPropertyMetadata(VerticalAlignment.Top));
         /// <summary>
-        /// No default value is given, so the property is null until SetNodesTransformationation
+        /// No default value is given, so the property is null until SetNodesTransformation
         /// assigns it.
         /// </summary>
         public static readonly DependencyProperty NodesTransformationProperty =
