@@ -81,7 +81,7 @@ namespace NodeInspectorCtrl
         {
             // Only entries 1 and 2 of clSignalImagePlugTypDesc are offered; index 0 is left out of
             // the combo box.
-            for (int i = 1; i < 3; ++i)
+            for (int i = (int)PDProxy.SignalImagePlugTyp.HDMI; i < (int)PDProxy.SignalImagePlugTyp.Limit_Normal; ++i)
                 ImagePlugTypes.Add(new SimpleComboBoxElement(i, PDProxy.SignalHlp.clSignalImagePlugTypDesc[i]));
 
             // PGSrcList_In is bound one-way to the NodeElements of the first sub node's own

@@ -166,7 +166,7 @@ namespace NodeInspectorCtrl
         /// </summary>
         public static readonly DependencyProperty DesignTargetDescProperty =
             DependencyProperty.Register("DesignTargetDesc", typeof(string), typeof(InspectorCtrl_ExportParam),
-            new FrameworkPropertyMetadata((string)""));
+            new FrameworkPropertyMetadata(""));
 
         public IEnumerable ParamGroupSrcList
         {
@@ -373,8 +373,6 @@ namespace NodeInspectorCtrl
             ProjectDesignViewModel.ViewModel_Node vmN = DataContext as ProjectDesignViewModel.ViewModel_Node;
 
             bool bExtendedFeature = vmN?.ViewModel?.ExtendedFeature ?? false;
-            ObservableCollection<SimpleComboBoxElement> ImageFmtT = ImageFormatTypes;
-            ObservableCollection<SimpleComboBoxElement> ExportFmtT = ExportFormatTypes;
             string sDesc = vmN?.ViewModel?.DesignTargetDesc ?? "unknown";
 
             // The suffix is appended even to the "unknown" fallback.
@@ -385,7 +383,7 @@ namespace NodeInspectorCtrl
             // extended-feature flag. This target gets only one choice, whatever that flag says.
             if (sDesc == "Exaplay 2")
             {
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_MP4,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_MP4]));
             }
@@ -393,67 +391,67 @@ namespace NodeInspectorCtrl
             {
                 // Only the extended list offers None, so it is the only one where no export format
                 // can be picked.
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.None,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.None]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_MP4,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_MP4]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_WEBM,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_WEBM]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_Multiple,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_Multiple]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.VirtualDesktopX_MultiFile,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.VirtualDesktopX_MultiFile]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.MultiChannel_MP4,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.MultiChannel_MP4]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.MultiChannel_HAP,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.MultiChannel_HAP]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.VirtualVCnt,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.VirtualVCnt]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.VirtualDesktop_EXA,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.VirtualDesktop_EXA]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_HAP,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_HAP]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.Multichannel_HAP_IBL,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.Multichannel_HAP_IBL]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_HAP_IBL,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_HAP_IBL]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_HKV,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_HKV]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_HKV_IBL,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_HKV_IBL]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.Multichannel_HAP_vdnx,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.Multichannel_HAP_vdnx]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_HAP_vdnx,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_HAP_vdnx]));
             }
             else
             {
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_MP4,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_MP4]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.SingleChannel_WEBM,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.SingleChannel_WEBM]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.VirtualVCnt,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.VirtualVCnt]));
-                ExportFmtT.Add(new SimpleComboBoxElement
+                ExportFormatTypes.Add(new SimpleComboBoxElement
                     ((int)PDProxy.ExportFormatTyp.VirtualDesktop_EXA,
                     PDProxy.ExportFormatHlp.clExportFormatTypDesc[(int)PDProxy.ExportFormatTyp.VirtualDesktop_EXA]));
             }
@@ -461,11 +459,11 @@ namespace NodeInspectorCtrl
             ImageFormatTypes.Clear();
             // Every image format below __UpperBound is listed, using the loop index as the value.
             // clImageFormatTypDesc must have at least that many entries, or the indexer throws.
-            for (int iBlockNr = 0; iBlockNr < (int)PDProxy.CommonDesignHlp.ImageFormatTyp.__UpperBound; iBlockNr++)
+            for (int iImageFormat = 0; iImageFormat < (int)PDProxy.CommonDesignHlp.ImageFormatTyp.__UpperBound; iImageFormat++)
             {
-                ImageFmtT.Add(new SimpleComboBoxElement
-                    (iBlockNr,
-                    PDProxy.CommonDesignHlp.clImageFormatTypDesc[iBlockNr]));
+                ImageFormatTypes.Add(new SimpleComboBoxElement
+                    (iImageFormat,
+                    PDProxy.CommonDesignHlp.clImageFormatTypDesc[iImageFormat]));
             }
         }
 
@@ -505,7 +503,7 @@ namespace NodeInspectorCtrl
                     {
                         t.Object1.NodeElements.CollectionChanged -= t.Object2;
                     }
-                    t.Object1 = (ProjectDesignViewModel.ViewModel_NodeElement_ParamGroup)pget;
+                    t.Object1 = pget;
                     t.Object1.NodeElements.CollectionChanged += t.Object2;
                 }
             }
@@ -752,9 +750,9 @@ namespace NodeInspectorCtrl
         /// </summary>
         private static void ParamGroupSrcList_PropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
         {
-            InspectorCtrl_ExportParam t = (InspectorCtrl_ExportParam)obj;
+            InspectorCtrl_ExportParam c = (InspectorCtrl_ExportParam)obj;
 
-            t.ClearParamLists();
+            c.ClearParamLists();
 
             if (args.OldValue != null)
             {
@@ -763,7 +761,7 @@ namespace NodeInspectorCtrl
                 {
                     // Unsubscribing from the previous list stops its later changes from altering
                     // the tables after it has been swapped out.
-                    incc.CollectionChanged -= t.ParamGroupSrcList_CollectionChanged;
+                    incc.CollectionChanged -= c.ParamGroupSrcList_CollectionChanged;
                 }
             }
             if (args.NewValue != null)
@@ -776,13 +774,13 @@ namespace NodeInspectorCtrl
                     // followed afterwards.
                     foreach (var ni in iet)
                     {
-                        t.SetParamGroup(ni, false);
+                        c.SetParamGroup(ni, false);
                     }
                 }
                 INotifyCollectionChanged incc = args.NewValue as INotifyCollectionChanged;
                 if (incc != null)
                 {
-                    incc.CollectionChanged += t.ParamGroupSrcList_CollectionChanged;
+                    incc.CollectionChanged += c.ParamGroupSrcList_CollectionChanged;
                 }
             }
         }

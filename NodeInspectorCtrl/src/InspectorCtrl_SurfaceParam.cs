@@ -122,7 +122,7 @@ namespace NodeInspectorCtrl
             ls_temp = new List<SimpleComboBoxElement>();
             // Cull modes 0 to 3 index clCullModeDesc directly, so that table needs at least four
             // entries.
-            for (int i = 0; i < 4; ++i)
+            for (int i = 0; i < (int)PDProxy.CullModeTyp.Undef; ++i)
                 ls_temp.Add(new SimpleComboBoxElement(i, PDProxy.SurfaceHlp.clCullModeDesc[i]));
             this.CullModeTypes = ls_temp;
 
@@ -188,11 +188,11 @@ namespace NodeInspectorCtrl
                 else
                 {
                     if (args.OldItems != null)
-                        foreach (object vn_param_o in args.OldItems)
-                            Update_Param_Surface(vn_param_o, false);
+                        foreach (object o in args.OldItems)
+                            Update_Param_Surface(o, false);
                     if (args.NewItems != null)
-                        foreach (object vn_param_o in args.NewItems)
-                            Update_Param_Surface(vn_param_o, true);
+                        foreach (object o in args.NewItems)
+                            Update_Param_Surface(o, true);
                 }
                 return;
             }));
