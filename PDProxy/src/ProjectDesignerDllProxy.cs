@@ -775,18 +775,18 @@ namespace PDProxy
       Int32 oTyp = (Int32)t;
 
       return( (oTyp > 0) &&
-              (oTyp < 22) &&
-              ((clClassTypAssign[oTyp,0] == 4) &&
-               (clClassTypAssign[oTyp,1] == 2)) );
+              (oTyp < (Int32)ItemTyp.Undef) &&
+              ((clClassTypAssign[oTyp,0] == (Int32)ItemClassTyp.Interface) &&
+               (clClassTypAssign[oTyp,1] == (Int32)ItemSubClassTyp.Signal_Transfer)) );
     }
     public static bool IsSignalTransferHandler( ItemTyp t )
     {
       Int32 oTyp = (Int32)t;
 
       return( (oTyp > 0) &&
-              (oTyp < 22) &&
-              ((clClassTypAssign[oTyp,0] == 2) &&
-               (clClassTypAssign[oTyp,1] == 2)) );
+              (oTyp < (Int32)ItemTyp.Undef) &&
+              ((clClassTypAssign[oTyp,0] == (Int32)ItemClassTyp.Signal_Handler) &&
+               (clClassTypAssign[oTyp,1] == (Int32)ItemSubClassTyp.Signal_Transfer)) );
     }
     public static SignalDirectionFlag GetSignalDirectionFlagFromItemTyp( ItemTyp t )
     {
@@ -833,7 +833,7 @@ namespace PDProxy
   {
     public static bool IsHidden( Int32 f )
     {
-      return( (f & 0x04) != 0 );
+      return( (f & (Int32)ItemAreaSettingFlag.Hidden) != 0 );
     }
   }
   #endregion
@@ -923,11 +923,11 @@ namespace PDProxy
   {
     public static bool IsHidden( Int32 f )
     {
-      return( (f & 0x20) != 0 );
+      return( (f & (Int32)ParamGroupSettingFlag.Hidden) != 0 );
     }
     public static bool IsEnabled( Int32 f )
     {
-      return( (f & 0x18) == 0 );
+      return( (f & (Int32)ParamGroupSettingFlag.Read_Only_All) == 0 );
     }
   }
   #endregion
