@@ -35,8 +35,7 @@ namespace CallaRa
   { // I do not know a better way to "clear" a struct :-/
     //   However, it has to be Zero. Everything else would make no sense.
     //   Beside of skip hacking like this, writing members one by one would do too ...
-    PointSelDesc empty = new PointSelDesc();
-    CallaRa.PointSelDesc.Empty = empty;
+    Empty = new PointSelDesc();
   }
 
  }

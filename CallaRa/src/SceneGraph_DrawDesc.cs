@@ -31,8 +31,7 @@ namespace CallaRa
   { // I do not know a better way to "clear" a struct :-/
     //   However, it has to be Zero. Everything else would make no sense.
     //   Beside of skip hacking like this, writing members one by one would do too ...
-    SceneGraph_DrawDesc empty = new SceneGraph_DrawDesc();
-    CallaRa.SceneGraph_DrawDesc.Empty = empty;
+    Empty = new SceneGraph_DrawDesc();
   }
 
  }

@@ -26,8 +26,7 @@ namespace CallaRa
         { // I do not know a better way to "clear" a struct :-/
           //   However, it has to be Zero. Everything else would make no sense.
           //   Beside of skip hacking like this, writing members one by one would do too ...
-          SceneGraph_NMHDR empty = new SceneGraph_NMHDR();
-          CallaRa.SceneGraph_NMHDR.Empty = empty;
+          Empty = new SceneGraph_NMHDR();
         }
     }
 }

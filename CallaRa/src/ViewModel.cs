@@ -112,13 +112,13 @@ namespace CallaRa
         /// Keeps PointSelList in step with the native point list and selects the point the notice is
         /// about; false when the notice is not one of the list's.
         /// </summary>
-        public bool OnSceneGraphNotifyMsg(ref SceneGraph_NMHDR h)
+        public bool OnSceneGraphNotifyMsg(ref SceneGraph_NMHDR hdr)
         {
             PointSelDesc pt = new PointSelDesc();
-            UInt64 id = h.PtID;
+            UInt64 id = hdr.PtID;
             PointSelDescCont cont = _PointSelList.FirstOrDefault(p => p.ID == id);
 
-            switch ((SceneGraphNotifyCmdTyp)h.Code)
+            switch ((SceneGraphNotifyCmdTyp)hdr.Code)
             {
                 case SceneGraphNotifyCmdTyp.PointSelDesc_Add:
                     if (Native.Get3DPointSelDesc(id, ref pt) <= 0)

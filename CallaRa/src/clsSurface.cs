@@ -110,8 +110,7 @@ namespace CallaRa
   { // I do not know a better way to "clear" a struct :-/
     //   However, it has to be Zero. Everything else would make no sense.
     //   Beside of skip hacking like this, writing members one by one would do too ...
-    PD_3DModelPoint empty = new PD_3DModelPoint();
-    Empty = empty;
+    Empty = new PD_3DModelPoint();
   }
  }
 

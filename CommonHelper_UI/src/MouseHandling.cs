@@ -36,12 +36,12 @@ namespace CommonHelper_UI
     public bool IsNotOnAction => !IsOnAction;
     public bool IsSingleSelectDownProp => IsSingleSelectProp(_eDownFlags);
 
-    public static MousePropertyFlag GetMousePropertyFlag(MouseButton b)
+    public static MousePropertyFlag GetMousePropertyFlag(MouseButton eButton)
     {
       MousePropertyFlag eFlags = MousePropertyFlag.None;
-      if (b == MouseButton.Left) { eFlags |= MousePropertyFlag.LeftButton; }
-      else if (b == MouseButton.Middle) { eFlags |= MousePropertyFlag.MiddleButton; }
-      else if (b == MouseButton.Right) { eFlags |= MousePropertyFlag.RightButton; }
+      if (eButton == MouseButton.Left) { eFlags |= MousePropertyFlag.LeftButton; }
+      else if (eButton == MouseButton.Middle) { eFlags |= MousePropertyFlag.MiddleButton; }
+      else if (eButton == MouseButton.Right) { eFlags |= MousePropertyFlag.RightButton; }
 
       ModifierKeys eMod = Keyboard.Modifiers;
       if ((eMod & ModifierKeys.Shift) != 0) { eFlags |= MousePropertyFlag.Shift; }

@@ -33,9 +33,7 @@ namespace ProjectDesignViewModel
             : base(parent)
         {
             _ViewModel = viewModel;
-            // The cast to object skips any overloaded equality operator, so this is a plain
-            // reference null check.
-            if ((object)ident == null)
+            if (ident == null)
             {
                 // A null ident gives the same empty state as Clear: ID -1, semantic type 0, no
                 // settings.
@@ -67,7 +65,7 @@ namespace ProjectDesignViewModel
         {
             // Every element shares the owning ViewModel's lock, so their writes are serialized
             // with the whole model.
-            get { return ((ExtendedNotifyPropertyChanged)_ViewModel).LockObject; }
+            get { return _ViewModel.LockObject; }
         }
         public override bool IsVisible
         {
