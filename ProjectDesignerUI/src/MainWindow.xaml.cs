@@ -175,7 +175,7 @@ namespace ProjectDesignerUI
           // Only bits 0 to 5 of the problem flag have descriptions, and higher bits are ignored.
           // For example, nFlag = 5 (bits 0 and 2) lists clDesignProblemDesc[0] and
           // clDesignProblemDesc[2].
-          for (int nLoop = 0; nLoop < 6; nLoop++)
+          for (int nLoop = 0; nLoop < (int)DesignProblemTyp.Undef; nLoop++)
           {
             if (0 != (1 << nLoop & nFlag))
               sMsg += CommonDesignHlp.clDesignProblemDesc[nLoop];
@@ -392,7 +392,7 @@ namespace ProjectDesignerUI
                 if (name == "MaximizeSelected")
                 {
                   // "Center selected" is enabled only while at least one node is selected.
-                  item.IsEnabled = _ProjectDesignCtrl.SelectedNodesCount > 0 ? true : false;
+                  item.IsEnabled = _ProjectDesignCtrl.SelectedNodesCount > 0;
                   break;
                 }
               }

@@ -37,13 +37,13 @@ public partial class MainWindow: CustomWindow
       _ViewModel = new ViewModel();
       DataContext = _ViewModel;
 
-      var tmp    = new List<SimpleComboBoxElement>();
+      var cullList = new List<SimpleComboBoxElement>();
       // The numeric values are not in list order; the list order is the display order.
-      tmp.Add ( new SimpleComboBoxElement(0, "Model depended")      );
-      tmp.Add ( new SimpleComboBoxElement(2, "clockwise")           );
-      tmp.Add ( new SimpleComboBoxElement(3, "counter clockwise")   );
-      tmp.Add ( new SimpleComboBoxElement(1, "no culling")          );
-      SceneGraphCullModeList = tmp;
+      cullList.Add ( new SimpleComboBoxElement((int)CullModeTyp.Model_Depended, "Model depended") );
+      cullList.Add ( new SimpleComboBoxElement((int)CullModeTyp.CW, "clockwise") );
+      cullList.Add ( new SimpleComboBoxElement((int)CullModeTyp.CCW, "counter clockwise") );
+      cullList.Add ( new SimpleComboBoxElement((int)CullModeTyp.None, "no culling") );
+      SceneGraphCullModeList = cullList;
    }
 
    //------------------------------------------------------------------------------------------------------------------
@@ -411,9 +411,9 @@ public class OpenGLWndHost: HwndHost
          // word. For example, 0x01E00280 gives width 640 and height 480.
          if ( msg == 5 ) // WM_SIZE
          {
-            int tmp = lParam.ToInt32();
+            int contSize = lParam.ToInt32();
             // The native GL window is resized to fill the host whenever the host is resized.
-            _ViewModel.ChangeNativeGLWnd ( 0, 0, tmp & 0xffff, (tmp >> 16) & 0xffff, 0,1 );
+            _ViewModel.ChangeNativeGLWnd ( 0, 0, contSize & 0xffff, (contSize >> 16) & 0xffff, 0,1 );
             handled = true;
          }
          else

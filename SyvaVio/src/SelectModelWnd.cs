@@ -99,7 +99,7 @@ namespace SyvaVio
     {
       string sFile = string.Empty;
 
-      var sfd = new Microsoft.Win32.OpenFileDialog() {
+      var dlg = new Microsoft.Win32.OpenFileDialog() {
         Title = "Select 3D-model file to use",
         Filter = "all files|*.*||",
         FilterIndex = 1,
@@ -109,7 +109,7 @@ namespace SyvaVio
       };
 
       // A cancelled dialog leaves sFile empty, and the return below keeps the previous file name.
-      if (sfd.ShowDialog(this) == true) sFile = sfd.FileName;
+      if (dlg.ShowDialog(this) == true) sFile = dlg.FileName;
 
       if (string.IsNullOrEmpty(sFile)) return;
 
