@@ -120,8 +120,10 @@ namespace ProjectDesigner.Tests
       try {
         // a desktop display comes only from a file: display 4711 split in 2 columns, the computer's output on its 2nd column
         Assert.Equal( CommonState.Result, P.SaveDesign( sFile, out iErr ) );
-        File.AppendAllLines( sFile, new[] { $"group {gComputer} 9 7 4711", $"param {gComputer} 9 7 15 0 2",
-                                            $"param {gOut} 5 19 140 0 4711", $"param {gOut} 5 19 15 0 1" } );
+        File.AppendAllLines( sFile, new[] { $"group {gComputer} {(int)ItemAreaTyp.Desktop_Displays} {(int)ParamGroupTyp.Desktop_Display} 4711",
+                                            $"param {gComputer} {(int)ItemAreaTyp.Desktop_Displays} {(int)ParamGroupTyp.Desktop_Display} {(int)ParamTyp.Split_Cols} 0 2",
+                                            $"param {gOut} {(int)ItemAreaTyp.Signal_Image_Output} {(int)ParamGroupTyp.Source_Split_Pos} {(int)ParamTyp.Index} 0 4711",
+                                            $"param {gOut} {(int)ItemAreaTyp.Signal_Image_Output} {(int)ParamGroupTyp.Source_Split_Pos} {(int)ParamTyp.Split_Cols} 0 1" } );
         Assert.Equal( CommonState.Result, P.LoadDesign( sFile, out iErr ) );
         lBefore = Snapshot();
         Assert.Equal( CommonState.Result, P.SaveDesign( sFile, out iErr ) );

@@ -483,7 +483,7 @@ PP_API int Load3DModel( uint32_t* modelID, const ppchar* configFile, const ppcha
         p.tSurface = atoi( v );
         for( i = 0; i < 9; i++ ) if( !strcmp( v, clSurfaceName[i] ) ) p.tSurface = i;
       }
-      else if( !strcmp( k, "File" ) ) FromUtf8( v, p.strFileName, 1024 );
+      else if( !strcmp( k, "File" ) ) FromUtf8( v, p.strFileName, PP_PATH );
       else if( !strcmp( k, "Radius" ) ) p.Radius = (float)atof( v );
       else if( !strcmp( k, "Radius2" ) ) p.Radius2 = (float)atof( v );
       else if( !strcmp( k, "Width" ) ) p.vDim[0] = (float)atof( v );

@@ -673,7 +673,7 @@ static char* value_at( char* s ) { return( (*s == ' ') ? s + 1 : s ); }
 static int load_line( Design* d, char* s )
 {
   char w[16], g1[40], g2[40], g3[40];
-  int n = 0, t, ta, tg, tp;
+  int n = 0, t, ta, tg, tp, f, fid;
   PD_GUID g, gp, gi;
   Item* it;
   if( sscanf( s, "%15s%n", w, &n ) != 1 ) { return( PD_OK ); }
@@ -707,21 +707,21 @@ static int load_line( Design* d, char* s )
   s = value_at( s + n );
   if( !strcmp( w, "param" ) ) {
     Param* p;
-    if( sscanf( s, "%d %d %d %d%n", &ta, &tg, &tp, &t, &n ) != 4 ) { return( PD_E_FORMAT ); }
+    if( sscanf( s, "%d %d %d %d%n", &ta, &tg, &tp, &f, &n ) != 4 ) { return( PD_E_FORMAT ); }
     s = value_at( s + n );
     unesc( s );
     if( ((p = param_typ( it, ta, tg, tp )) == NULL) || value_check( p->vt, s ) ) { return( PD_E_FORMAT ); }
     strcpy( p->v, s );
-    p->f = t;
+    p->f = f;
     return( PD_OK );
   }
   if( !strcmp( w, "group" ) ) {  /* a desktop display: only ever from a file */
     Area* pa = area_typ( it, AT_DESKTOP_DISPLAYS );
-    if( (sscanf( s, "%d %d %d", &ta, &tg, &t ) != 3) || (pa == NULL) || (ta != pa->t) || (tg != GT_DESKTOP_DISPLAY) ) { return( PD_E_FORMAT ); }
+    if( (sscanf( s, "%d %d %d", &ta, &tg, &fid ) != 3) || (pa == NULL) || (ta != pa->t) || (tg != GT_DESKTOP_DISPLAY) ) { return( PD_E_FORMAT ); }
     pa->g = (Group*)realloc( pa->g, (pa->q + 1) * sizeof( Group ) );
     memset( &pa->g[pa->q], 0, sizeof( Group ) );
     group_init( d, &pa->g[pa->q], cgDesktop );
-    pa->g[pa->q++].fid = t;
+    pa->g[pa->q++].fid = fid;
     return( PD_OK );
   }
   if( it->t != IT_SURFACE ) { return( PD_E_FORMAT ); }
